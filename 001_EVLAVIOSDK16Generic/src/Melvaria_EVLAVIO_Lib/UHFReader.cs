@@ -735,6 +735,7 @@ namespace JalteVik
                 for (int i = 0; i < value.Length; i++)
                 {
                     byte[] uint_bytes = BitConverter.GetBytes(value[i]);
+                    Array.Reverse(uint_bytes); //Big endian, comme le getter
                     hopdata = Tools.FuseByteArray(hopdata, uint_bytes);
                 }
                 byte[] payload = hopdata;
@@ -1421,7 +1422,7 @@ namespace JalteVik
             //Send command with 1000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
-                return resFrame.ERR;
+                return (ResponseError)resFrame.ERR;
             }
             else
             {
@@ -1438,7 +1439,7 @@ namespace JalteVik
             //Send command with 1000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
-                return resFrame.ERR;
+                return (ResponseError)resFrame.ERR;
             }
             else
             {

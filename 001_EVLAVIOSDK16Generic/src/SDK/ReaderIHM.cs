@@ -73,7 +73,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllGpioOutput);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -108,7 +108,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllGpioInput);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -159,7 +159,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetBuzzerMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -186,7 +186,7 @@ namespace JalteVik
                 byte[] data = new byte[1]{ (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetBuzzerMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on BuzzerMode.Set");
                 }
@@ -199,7 +199,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetVibratorMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -226,7 +226,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetVibratorMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on VibratorMode.Set");
                 }
@@ -239,7 +239,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetBarcodeButtonMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -266,7 +266,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetBarcodeButtonMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on BarcodeButtonMode.Set");
                 }
@@ -279,7 +279,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetRFIDButtonMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (Enum.IsDefined(typeof(RFIDButtonModes), (int)srpCmdFrm.DATA[0]))
                     {
@@ -302,7 +302,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetRFIDButtonMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on RFIDButtonMode.Set");
                 }
@@ -314,7 +314,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED1Mode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (Enum.IsDefined(typeof(LED1Modes), (int)srpCmdFrm.DATA[0]))
                     {
@@ -337,7 +337,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetLED1Mode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on LED1Mode.Set");
                 }
@@ -350,7 +350,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED2Mode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -377,7 +377,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetLED2Mode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on LED2Mode.Set");
                 }
@@ -390,7 +390,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED3Mode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -417,7 +417,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetLED3Mode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on LED3Mode.Set");
                 }
@@ -430,7 +430,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorPrefixRfid);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -453,7 +453,7 @@ namespace JalteVik
                 }
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorPrefixRfid, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Device_GetKeyboardEmulatorprefix.Set");
                 }
@@ -466,7 +466,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorSuffixRfid);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -489,7 +489,7 @@ namespace JalteVik
                 }
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorSuffixRfid, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Device_GetKeyboardEmulatorSuffix.Set");
                 }
@@ -502,7 +502,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorPrefix2D);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -525,7 +525,7 @@ namespace JalteVik
                 }
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorPrefix2D, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Device_GetKeyboardEmulatorprefix 2D.Set");
                 }
@@ -538,7 +538,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorSuffix2D);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -561,7 +561,7 @@ namespace JalteVik
                 }
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorSuffix2D, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Device_GetKeyboardEmulatorSuffix 2D.Set");
                 }
@@ -574,7 +574,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorReverseCapsLock);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.DATA != null && srpCmdFrm.DATA.Length == 1)
                     {
@@ -597,7 +597,7 @@ namespace JalteVik
                 data[0] = value;
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorReverseCapsLock, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("KeyboardReverseCapsLock set error");
                 }
@@ -610,7 +610,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorPartialEPCStart);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -637,7 +637,7 @@ namespace JalteVik
                 data[0] = value;
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorPartialEPCStart, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("KeyboardEmulator start.Set");
                 }
@@ -650,7 +650,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorPartialEPCLenght);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -677,7 +677,7 @@ namespace JalteVik
                 data[0] = value;
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorPartialEPCLenght, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("KeyboardEmulator length.Set");
                 }
@@ -690,7 +690,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorEndingString);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -717,7 +717,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorEndingString, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on KeyboardEmulatorEndingStrings.Set");
                 }
@@ -730,7 +730,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorFormat);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -757,7 +757,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorFormat, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on KeyboardEmulatorFormats.Set");
                 }
@@ -770,7 +770,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorReadMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -797,7 +797,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorReadMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on KeyboardEmulatorReadModes.Set");
                 }
@@ -810,7 +810,7 @@ namespace JalteVik
             {
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorEncoding);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                     {
@@ -837,7 +837,7 @@ namespace JalteVik
                 byte[] data = new byte[1] { (byte)value };
                 SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorEncoding, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+                if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on KeyboardEmulatorEncodings.Set");
                 }
@@ -849,7 +849,7 @@ namespace JalteVik
             byte[] data = new byte[5] { LEDID , NewColor.Red, NewColor.Green, NewColor.Blue, NewColor.Brightness };
             SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetLedColorNrg, data);
             SynchronousResponseFrame rspFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, out rspFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, ref rspFrm, 1000))
             {
                 if(rspFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -868,7 +868,7 @@ namespace JalteVik
             byte[] data = new byte[2] { OuputID, Convert.ToByte(NewValue) };
             SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetGpioValue, data);
             SynchronousResponseFrame rspFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, out rspFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, ref rspFrm, 1000))
             {
                 if (rspFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -887,7 +887,7 @@ namespace JalteVik
             byte[] data = new byte[1] { output };
             SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetGpioOutputValue, data);
             SynchronousResponseFrame rspFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, out rspFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, ref rspFrm, 1000))
             {
                 if (rspFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -920,7 +920,7 @@ namespace JalteVik
             byte[] data = new byte[1] { output };
             SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetGpioInputStateChk, data);
             SynchronousResponseFrame rspFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, out rspFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, ref rspFrm, 1000))
             {
                 if (rspFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -967,7 +967,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllBuzzerModes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1003,7 +1003,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllBuzzerTones);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1039,7 +1039,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllVibratorModes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1075,7 +1075,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllVibratorTones);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1111,7 +1111,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllBarcodeButtonModes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1147,7 +1147,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableRfidButtonModes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1183,7 +1183,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED1Modes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1219,7 +1219,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED2Modes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1255,7 +1255,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED3Modes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1292,7 +1292,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableClasses);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1323,7 +1323,7 @@ namespace JalteVik
             byte[] data = new byte[1] { iclass };
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableCommands,data);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1352,7 +1352,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableKeyboardEmulatorEndingString);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1388,7 +1388,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableKeyboardEmulatorFormat);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1424,7 +1424,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableKeyboardEmulatorReadMode);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1460,7 +1460,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableKeyboardEmulatorEncoding);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 if (srpCmdFrm.ERR != ErrorCode.NOERROR)
                 {
@@ -1497,7 +1497,7 @@ namespace JalteVik
             byte[] tone = new byte[1] {Convert.ToByte((int)Tone)};
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.PlayBuzzerTone,tone);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 return srpCmdFrm.ERR;
             }
@@ -1512,7 +1512,7 @@ namespace JalteVik
             byte[] tone = new byte[1] { Convert.ToByte((int)Tone) };
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.PlayVibratorTone, tone);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 return srpCmdFrm.ERR;
             }
@@ -1526,7 +1526,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.LoadFactorySetting);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 return srpCmdFrm.ERR;
             }
@@ -1540,7 +1540,7 @@ namespace JalteVik
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SaveFactorySetting);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
-            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, out srpCmdFrm, 1000))
+            if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
                 return srpCmdFrm.ERR;
             }

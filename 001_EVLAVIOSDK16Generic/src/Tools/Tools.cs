@@ -145,7 +145,7 @@ namespace JalteVik
 
             return result;
         }
-        public static SynchronousCommandFrame GetCommand(ClassCode classgroup, CommandCode command, byte[] data)
+        public static SynchronousCommandFrame GetCommand(ClassCode classgroup, CommandCode command, byte[] data = null)
         {
             if (data == null)
                 data = new byte[0];

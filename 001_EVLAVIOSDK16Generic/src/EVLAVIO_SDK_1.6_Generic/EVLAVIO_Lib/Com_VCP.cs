@@ -1,6 +1,7 @@
 using MelvariaAPI;
 using System;
 using System.IO.Ports;
+using System.Threading;
 
 namespace JalteVik
 {
@@ -41,6 +42,55 @@ namespace JalteVik
         }
 
         #region AC_Com override
+        public bool init(ComType comType, string portName)
+        {
+            try
+            {
+                serialPort = new SerialPort(portName, 115200, Parity.None, 8, StopBits.One);
+                serialPort.Open();
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+            frameConstructor = new FrameBuilder(timeOutBetweenByte);
+            frameConstructor.validFrameReceived += FrameValidedMethod;
+            frameConstructor.invalidFrameReceived += FrameInvalidedMethod;
+            SynchronousResponseFrameReceived += SynchronousResponseReceivedMethod;
+            AsynchronousEventInformationFrameReceived += AsynchronousResponseReceivedMethod;
+            serialPort.DataReceived += DataReceivedHandler;
+
+            //Mono ne déclenche jamais DataReceived : un thread lui passe les octets en attente
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                SerialPort port = serialPort;
+                new Thread(() =>
+                {
+                    while (port.IsOpen)
+                    {
+                        try
+                        {
+                            if (port.BytesToRead > 0)
+                                DataReceivedHandler(port, null);
+                        }
+                        catch { }
+                        Thread.Sleep(2);
+                    }
+                }) { IsBackground = true }.Start();
+            }
+
+            //System.Management n'est pas implémenté sous Mono : pas de détection du retrait
+            try
+            {
+                usbListenner = new USBListenner();
+                usbListenner.AddRemoveUSBHandler(USBDisconnected);
+            }
+            catch (NotImplementedException) { }
+
+            return true;
+        }
+
         public override void close()
         {
             if (serialPort != null)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MelvariaAPI;
 namespace JalteVik
 {
     public class ResponseFrame
