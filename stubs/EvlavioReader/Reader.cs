@@ -67,9 +67,9 @@ namespace EvlavioReader
             new Tag("3005FB63AC1F3681EC880468", 0, 0, "E20034120131FD00", 32)
         };
         public Dictionary<byte, string> Inputs = new Dictionary<byte, string> { { 1, "TRIGGER" }, { 2, "SCAN" } };
-        public Dictionary<byte, string> Outputs = new Dictionary<byte, string> { { 1, "LED1" }, { 2, "LED2" }, { 3, "LED3" }, { 4, "BUZZER" }, { 5, "VIBRATOR" } };
+        public Dictionary<byte, string> Outputs = new Dictionary<byte, string> { { 1, "LED1" }, { 2, "LED2" }, { 3, "LED3" }, { 0x10, "BUZZER" }, { 0x11, "VIBRATOR" } };
         public Dictionary<byte, byte> InputValues = new Dictionary<byte, byte> { { 1, 0 }, { 2, 0 } };
-        public Dictionary<byte, byte> OutputValues = new Dictionary<byte, byte> { { 1, 0 }, { 2, 0 }, { 3, 0 }, { 4, 0 }, { 5, 0 } };
+        public Dictionary<byte, byte> OutputValues = new Dictionary<byte, byte> { { 1, 0 }, { 2, 0 }, { 3, 0 }, { 0x10, 0 }, { 0x11, 0 } };
         public Dictionary<byte, byte[]> LedColors = new Dictionary<byte, byte[]>();
         public Dictionary<string, byte[]> Settings;
 

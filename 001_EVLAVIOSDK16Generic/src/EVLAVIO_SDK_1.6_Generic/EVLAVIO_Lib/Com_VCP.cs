@@ -8,8 +8,8 @@ namespace JalteVik
     public class Com_VCP : AC_Com
     {
         #region Variables globales
-        private static SerialPort serialPort;
-        private static FrameBuilder frameConstructor;
+        private SerialPort serialPort;
+        private FrameBuilder frameConstructor;
         private readonly int timeOutBetweenByte = 1000;
 
         struct LastSyncReponse
@@ -117,7 +117,7 @@ namespace JalteVik
         #endregion
 
         #region réception des trames
-        private static void DataReceivedHandler(object sender, SerialDataReceivedEventArgs e)
+        private void DataReceivedHandler(object sender, SerialDataReceivedEventArgs e)
         {
             if (serialPort.IsOpen == false)
                 return;
