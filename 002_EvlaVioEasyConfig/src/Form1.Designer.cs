@@ -423,6 +423,7 @@ namespace EvlaVioEasyConfig
             0,
             0});
             this.setTimeout2D.Name = "setTimeout2D";
+            this.setTimeout2D.ValueChanged += new System.EventHandler(this.setTimeout2D_ValueChanged);
             // 
             // label23
             // 

@@ -1,4 +1,5 @@
-using AxemAPI;
+using MelvariaAPI;
+using Button = System.Windows.Forms.Button;
 using JalteVik;
 using Microsoft.Win32;
 using System;
@@ -275,7 +276,7 @@ namespace EvlaVioEasyConfig
                             GC.Collect();
                             device = new JalteVik.EVLAVIO_Device();
 
-                            if (device.init(AxemAPI.ComType.USB_COM, comport))
+                            if (device.init(MelvariaAPI.ComType.USB_SERIAL, comport))
                             {
                                 device_is_initialize = true;
                                 txtName.Text = device.Name;
@@ -789,7 +790,7 @@ namespace EvlaVioEasyConfig
         {
             try
             {
-                ushort val = ushort.Parse(setTimeout2D.Text);
+                ushort val = Convert.ToUInt16(setTimeout2D.Value);
                 device.Scanner.ReadTimeout = val;
                 if (device.Scanner.ReadTimeout != val)
                 {
@@ -829,21 +830,21 @@ namespace EvlaVioEasyConfig
 
                     switch (device.ReaderIHM.KeyboardEmulatorReadMode)
                     {
-                        case AxemAPI.KeyboardEmulatorReadModes.csAdvancedWithEPC:
+                        case MelvariaAPI.KeyboardEmulatorReadModes.csAdvancedWithEPC:
                             {
                                 txtBegEPC.Enabled = false;
                                 txtSizeEPC.Enabled = false;
                                 break;
                             }
 
-                        case AxemAPI.KeyboardEmulatorReadModes.csPartialEPC:
+                        case MelvariaAPI.KeyboardEmulatorReadModes.csPartialEPC:
                             {
                                 txtBegEPC.Enabled = true;
                                 txtSizeEPC.Enabled = true;
                                 break;
                             }
 
-                        case AxemAPI.KeyboardEmulatorReadModes.csEPCAccess:
+                        case MelvariaAPI.KeyboardEmulatorReadModes.csEPCAccess:
                             {
                                 txtBegEPC.Enabled = false;
                                 txtSizeEPC.Enabled = true;
