@@ -115,8 +115,8 @@ namespace EVLAVIO.Tests
 
         public void Dispose()
         {
-            if (thread.IsAlive)
-                Do(() => Form.Close());
+            try { Do(() => Form.Close()); }
+            catch (ObjectDisposedException) { } // déjà fermée
             thread.Join(10000);
         }
     }
