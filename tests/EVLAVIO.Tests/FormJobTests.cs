@@ -220,7 +220,9 @@ namespace EVLAVIO.Tests
         {
             using (FormRunner ui = new FormRunner())
             {
+                System.Drawing.Image flag = ui.Do(() => ui.Control<PictureBox>("imgLang").Image);
                 ui.Click(ui.Control<PictureBox>("imgLang"));
+                Assert.NotSame(flag, ui.Do(() => ui.Control<PictureBox>("imgLang").Image));
                 Assert.Equal("EVLAVIO configuration", ui.Do(() => ui.Control<Label>("Title").Text));
                 Assert.Equal("English", ui.Do(() => ui.Control<Label>("txtLang").Text));
                 Assert.StartsWith("UHF read/write power", ui.Do(() => ((ToolTip)typeof(EvlaVioEasyConfig.Form1).GetField("toolTip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui.Form)).GetToolTip(ui.Control<PictureBox>("infoRf"))));
