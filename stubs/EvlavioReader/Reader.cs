@@ -146,21 +146,21 @@ namespace EvlavioReader
             return List(Enum.GetValues(e).Cast<int>().Where(c => c <= max), c => Enum.GetName(e, c));
         }
 
-        public static byte[] Frame(byte start, byte code, byte[] data)
+        // CRC d'une trame du lecteur : sur ERR (ou AEI), LEN et DATA
+        static ushort Crc(byte code, byte[] data)
         {
-            byte[] body = new byte[] { code, (byte)(data.Length >> 8), (byte)data.Length }.Concat(data).ToArray();
-            ushort crc = JalteVik.Tools.CalculCRC(body);
-            return new byte[] { start }.Concat(body).Concat(new byte[] { (byte)(crc >> 8), (byte)crc, 0x04 }).ToArray();
+            return JalteVik.Tools.CalculCRC(new byte[] { code, (byte)(data.Length >> 8), (byte)data.Length }.Concat(data).ToArray());
         }
 
         public void Respond(ErrorCode err, byte[] data = null)
         {
-            send(Frame((byte)FrameType.SYN, (byte)err, data ?? new byte[0]));
+            data = data ?? new byte[0];
+            send(JalteVik.Tools.ToByteArray(new SynchronousResponseFrame { SOF = (byte)FrameType.SYN, ERR = err, LEN = (ushort)data.Length, DATA = data, CRC = Crc((byte)err, data), EOF = 0x04 }));
         }
 
         public void Event(AsynchronousEventInformation aei, byte[] data)
         {
-            send(Frame((byte)FrameType.ASY, (byte)aei, data));
+            send(JalteVik.Tools.ToByteArray(new AsynchronousFrame { STX = (byte)FrameType.ASY, AEI = aei, LEN = (ushort)data.Length, DATA = data, CRC = Crc((byte)aei, data), EOF = 0x04 }));
         }
 
         // Traite une commande reçue (CRC et EOF déjà vérifiés)
