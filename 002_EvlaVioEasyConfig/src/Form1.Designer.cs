@@ -497,7 +497,7 @@ namespace EvlaVioEasyConfig
             this.btnSave.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(27)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
             this.btnSave.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(27)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
             this.btnSave.FlatAppearance.BorderSize = 0;
-            this.btnSave.ForeColor = System.Drawing.Color.Transparent;
+            this.btnSave.ForeColor = System.Drawing.Color.White;
             this.btnSave.Name = "btnSave";
             this.btnSave.UseVisualStyleBackColor = false;
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
@@ -507,7 +507,7 @@ namespace EvlaVioEasyConfig
             resources.ApplyResources(this.btnRestore, "btnRestore");
             this.btnRestore.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(27)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
             this.btnRestore.FlatAppearance.BorderSize = 0;
-            this.btnRestore.ForeColor = System.Drawing.Color.Transparent;
+            this.btnRestore.ForeColor = System.Drawing.Color.White;
             this.btnRestore.Name = "btnRestore";
             this.btnRestore.UseVisualStyleBackColor = false;
             this.btnRestore.Click += new System.EventHandler(this.btnRestore_Click);

@@ -671,7 +671,7 @@ namespace EvlaVioEasyConfig
             {
                 if (device != null)
                 {
-                    device.ReaderIHM.RFIDButtonMode = (RFIDButtonModes)selModeRFID.SelectedItem;
+                    device.ReaderIHM.RFIDButtonMode = (RFIDButtonModes)selModeRFID.SelectedIndex;
                 }
             }
             catch (Exception )
@@ -766,7 +766,7 @@ namespace EvlaVioEasyConfig
             {
                 if (device != null)
                 {
-                    device.ReaderIHM.KeyboardEmulatorEndingString = (KeyboardEmulatorEndingStrings)txtEndLine.SelectedItem;
+                    device.ReaderIHM.KeyboardEmulatorEndingString = (KeyboardEmulatorEndingStrings)txtEndLine.SelectedIndex;
                 }
             }
             catch (Exception )
@@ -779,7 +779,7 @@ namespace EvlaVioEasyConfig
             {
                 if (device != null)
                 {
-                    device.ReaderIHM.BarcodeButtonMode = (BarcodeButtonModes)selMode2D.SelectedItem;
+                    device.ReaderIHM.BarcodeButtonMode = (BarcodeButtonModes)selMode2D.SelectedIndex;
                 }
             }
             catch (Exception )
@@ -813,7 +813,7 @@ namespace EvlaVioEasyConfig
             {
                 if (device != null)
                 {
-                    device.ReaderIHM.KeyboardEmulatorFormat = (KeyboardEmulatorFormats)selTypeKeyboard.SelectedItem;
+                    device.ReaderIHM.KeyboardEmulatorFormat = (KeyboardEmulatorFormats)selTypeKeyboard.SelectedIndex;
                 }
             }
             catch (Exception )
@@ -826,7 +826,7 @@ namespace EvlaVioEasyConfig
             {
                 if (device != null)
                 {
-                    device.ReaderIHM.KeyboardEmulatorReadMode = (KeyboardEmulatorReadModes)selReadMode.SelectedItem;
+                    device.ReaderIHM.KeyboardEmulatorReadMode = (KeyboardEmulatorReadModes)selReadMode.SelectedIndex;
 
                     switch (device.ReaderIHM.KeyboardEmulatorReadMode)
                     {
@@ -928,7 +928,7 @@ namespace EvlaVioEasyConfig
             {
                 if (device != null)
                 {
-                    device.ReaderIHM.KeyboardEmulatorEncoding = (KeyboardEmulatorEncodings)selSysNum.SelectedItem;
+                    device.ReaderIHM.KeyboardEmulatorEncoding = (KeyboardEmulatorEncodings)selSysNum.SelectedIndex;
                 }
             }
             catch (Exception )

@@ -13,7 +13,9 @@ namespace EvlaVioEasyConfig
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1());
+            Form1 form = new Form1();
+            if (!form.IsDisposed) // "Plug only one device in same time" : Form1 s'est fermée
+                Application.Run(form);
         }
     }
 }

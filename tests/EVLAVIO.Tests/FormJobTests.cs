@@ -218,6 +218,7 @@ namespace EVLAVIO.Tests
         [Fact]
         public void P17_SwitchesLanguage()
         {
+            using (Plug())
             using (FormRunner ui = new FormRunner())
             {
                 System.Drawing.Image flag = ui.Do(() => ui.Control<PictureBox>("imgLang").Image);
@@ -227,6 +228,11 @@ namespace EVLAVIO.Tests
                 Assert.Equal("English", ui.Do(() => ui.Control<Label>("txtLang").Text));
                 Assert.StartsWith("UHF read/write power", ui.Do(() => ((ToolTip)typeof(EvlaVioEasyConfig.Form1).GetField("toolTip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui.Form)).GetToolTip(ui.Control<PictureBox>("infoRf"))));
                 Assert.Equal(new object[] { "Single read", "Continuous read", "Disabled" }, ui.Do(() => ui.Control<ComboBox>("selModeRFID").Items.Cast<object>().ToArray()));
+                // les options sont maintenant des textes : un choix de l'utilisateur atteint toujours le lecteur
+                ui.Commit(ui.Control<ComboBox>("selModeRFID"), "Continuous read");
+                ui.Commit(ui.Control<ComboBox>("txtEndLine"), "Enter + Tab");
+                Assert.Equal(RFIDButtonModes.CONTINUOUS_READ, ui.Device.ReaderIHM.RFIDButtonMode);
+                Assert.Equal(KeyboardEmulatorEndingStrings.ENTER_TAB, ui.Device.ReaderIHM.KeyboardEmulatorEndingString);
 
                 ui.Click(ui.Control<Label>("txtLang"));
                 Assert.Equal("Configuration EVLAVIO", ui.Do(() => ui.Control<Label>("Title").Text));

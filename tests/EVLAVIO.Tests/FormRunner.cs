@@ -9,10 +9,11 @@ using System.Windows.Forms;
 
 namespace EVLAVIO.Tests
 {
-    // Lance Form1 comme Main, sur son propre fil d'interface ; ferme les MessageBox et garde leurs textes
+    // Lance le programme par Program.Main, sur son propre fil d'interface ; ferme les MessageBox et garde leurs textes
     public class FormRunner : IDisposable
     {
         public Form1 Form;
+        Exception mainError;
         public readonly List<string> Messages = new List<string>();
         readonly Thread thread;
         readonly ConcurrentQueue<Action> actions = new ConcurrentQueue<Action>();
@@ -27,16 +28,17 @@ namespace EVLAVIO.Tests
                 closer.Tick += (s, e) => CloseMessageBoxes();
                 runner.Tick += (s, e) =>
                 {
+                    Form = Form ?? Application.OpenForms.OfType<Form1>().FirstOrDefault();
+                    if (Form != null && Form.Visible) // Shown a déjà eu lieu : Show le lève avant la boucle de messages
+                        shown.Set();
                     Action action;
                     while (actions.TryDequeue(out action))
                         action();
                 };
                 closer.Start();
                 runner.Start();
-                Form = new Form1();
-                Form.Shown += (s, e) => shown.Set();
-                if (!Form.IsDisposed) // "Plug only one device" : fermée dès sa création
-                    Application.Run(Form);
+                try { typeof(Form1).Assembly.EntryPoint.Invoke(null, null); }
+                catch (TargetInvocationException e) { mainError = e.InnerException; }
                 closer.Stop();
                 runner.Stop();
                 shown.Set();
@@ -61,7 +63,7 @@ namespace EVLAVIO.Tests
             return (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
         }
 
-        public JalteVik.EVLAVIO_Device Device { get { return Control<JalteVik.EVLAVIO_Device>("device"); } }
+        public JalteVik.EVLAVIO_Device Device { get { return Form == null ? null : Control<JalteVik.EVLAVIO_Device>("device"); } }
 
         // sur le fil de l'interface, depuis sa boucle de messages comme un clic de l'utilisateur
         // (Invoke y porterait la culture du fil de test)
@@ -118,6 +120,8 @@ namespace EVLAVIO.Tests
             try { Do(() => Form.Close()); }
             catch (ObjectDisposedException) { } // déjà fermée
             thread.Join(10000);
+            if (mainError != null)
+                throw mainError;
         }
     }
 }
