@@ -146,21 +146,24 @@ namespace EvlavioReader
             return List(Enum.GetValues(e).Cast<int>().Where(c => c <= max), c => Enum.GetName(e, c));
         }
 
-        // CRC d'une trame du lecteur : sur ERR (ou AEI), LEN et DATA
-        static ushort Crc(byte code, byte[] data)
+        // Trame du lecteur telle que le FrameBuilder du SDK la lit : CRC sur ERR (ou AEI), LEN et DATA
+        static byte[] Frame(FrameType start, byte code, byte[] data)
         {
-            return JalteVik.Tools.CalculCRC(new byte[] { code, (byte)(data.Length >> 8), (byte)data.Length }.Concat(data).ToArray());
+            JalteVik.ResponseFrame frame = new JalteVik.ResponseFrame { SOF = (byte)start, ERR = code, LEN_MSB = (byte)(data.Length >> 8), LEN_LSB = (byte)data.Length, DATA = data.ToList(), EOF = 0x04 };
+            ushort crc = JalteVik.Tools.CalculCRC(frame.GetCRCRequirement());
+            frame.CRC_MSB = (byte)(crc >> 8);
+            frame.CRC_LSB = (byte)crc;
+            return frame.toByteArray();
         }
 
         public void Respond(ErrorCode err, byte[] data = null)
         {
-            data = data ?? new byte[0];
-            send(JalteVik.Tools.ToByteArray(new SynchronousResponseFrame { SOF = (byte)FrameType.SYN, ERR = err, LEN = (ushort)data.Length, DATA = data, CRC = Crc((byte)err, data), EOF = 0x04 }));
+            send(Frame(FrameType.SYN, (byte)err, data ?? new byte[0]));
         }
 
         public void Event(AsynchronousEventInformation aei, byte[] data)
         {
-            send(JalteVik.Tools.ToByteArray(new AsynchronousFrame { STX = (byte)FrameType.ASY, AEI = aei, LEN = (ushort)data.Length, DATA = data, CRC = Crc((byte)aei, data), EOF = 0x04 }));
+            send(Frame(FrameType.ASY, (byte)aei, data));
         }
 
         // Traite une commande reçue (CRC et EOF déjà vérifiés)
