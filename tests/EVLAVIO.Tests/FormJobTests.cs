@@ -226,7 +226,7 @@ namespace EVLAVIO.Tests
                 Assert.NotSame(flag, ui.Do(() => ui.Control<PictureBox>("imgLang").Image));
                 Assert.Equal("EVLAVIO configuration", ui.Do(() => ui.Control<Label>("Title").Text));
                 Assert.Equal("English", ui.Do(() => ui.Control<Label>("txtLang").Text));
-                Assert.StartsWith("UHF read/write power", ui.Do(() => ((ToolTip)typeof(EvlaVioEasyConfig.Form1).GetField("toolTip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui.Form)).GetToolTip(ui.Control<PictureBox>("infoRf"))));
+                Assert.StartsWith("UHF read/write power", ui.Do(() => ui.Control<ToolTip>("toolTip").GetToolTip(ui.Control<PictureBox>("infoRf"))));
                 Assert.Equal(new object[] { "Single read", "Continuous read", "Disabled" }, ui.Do(() => ui.Control<ComboBox>("selModeRFID").Items.Cast<object>().ToArray()));
                 // les options sont maintenant des textes : un choix de l'utilisateur atteint toujours le lecteur
                 ui.Commit(ui.Control<ComboBox>("selModeRFID"), "Continuous read");
