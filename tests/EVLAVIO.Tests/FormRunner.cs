@@ -2,6 +2,7 @@ using EvlaVioEasyConfig;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -31,6 +32,9 @@ namespace EVLAVIO.Tests
                     Form = Form ?? Application.OpenForms.OfType<Form1>().FirstOrDefault();
                     if (Form != null && Form.Visible) // Shown a déjà eu lieu : Show le lève avant la boucle de messages
                         shown.Set();
+                    // pas dans un Application.DoEvents de Form1 : une fermeture y perdrait la fin de sa boucle de messages
+                    if (new StackTrace().GetFrames().Any(f => f.GetMethod().Name == "DoEvents"))
+                        return;
                     Action action;
                     while (actions.TryDequeue(out action))
                         action();
@@ -44,6 +48,7 @@ namespace EVLAVIO.Tests
                 shown.Set();
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true; // une fenêtre restée ouverte ne retient pas l'hôte de test
             thread.Start();
             shown.WaitOne(30000);
         }
