@@ -238,8 +238,9 @@ namespace EvlaVioEasyConfig
             //If our device was found, search the list of com ports for the one we belong to.
             if (comport_list_vid_pid.Count > 0)
             {
-                //Continually check that the device is not empty.
-                while (final_comports_list.Count == 0)
+                //Continually check that the device is not empty, for 20 seconds at most.
+                DateTime portStartTime = DateTime.Now;
+                while (final_comports_list.Count == 0 && (DateTime.Now - portStartTime).TotalSeconds < 20)
                 {
                     //Search the array of available com ports for the target com port.
                     foreach (string availablecomport in SerialPort.GetPortNames())
@@ -249,6 +250,8 @@ namespace EvlaVioEasyConfig
                             final_comports_list.Add(availablecomport);
                         }
                     }
+                    if (final_comports_list.Count == 0)
+                        Thread.Sleep(100);
                 }
             }
             List<string> final_comport_list = final_comports_list.Distinct().ToList();
@@ -788,6 +791,8 @@ namespace EvlaVioEasyConfig
 
         private void setTimeout2D_ValueChanged(object sender, EventArgs e)
         {
+            if (device == null)
+                return;
             try
             {
                 ushort val = Convert.ToUInt16(setTimeout2D.Value);

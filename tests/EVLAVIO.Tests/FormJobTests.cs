@@ -1,4 +1,5 @@
 using MelvariaAPI;
+using Microsoft.Win32;
 using System;
 using System.IO;
 using System.Linq;
@@ -87,6 +88,18 @@ namespace EVLAVIO.Tests
                 Assert.Contains("Plug only one device in same time", ui.Messages);
                 Assert.Null(ui.Device);
             }
+            // le registre garde le port du lecteur, mais ce port n'existe pas : l'attente du port a une fin
+            using (RegistryKey stale = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Enum\USB\VID_1FC9&PID_0094\STALE0001\Device Parameters"))
+                stale.SetValue("PortName", "/dev/ttyACM19");
+            try
+            {
+                using (FormRunner ui = new FormRunner())
+                    Assert.Contains("Plug only one device in same time", ui.Messages);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\CurrentControlSet\Enum\USB\VID_1FC9&PID_0094\STALE0001");
+            }
         }
 
         [Fact]
@@ -155,6 +168,11 @@ namespace EVLAVIO.Tests
                 Assert.Equal(3000, ui.Device.Scanner.ReadTimeout);
                 Assert.Equal("3000", ui.Do(() => timeout.Text));
                 Assert.Contains(ui.Messages, m => m.StartsWith("ReadTimeout time value"));
+            }
+            using (FormRunner ui = new FormRunner()) // sans lecteur : rien à envoyer, pas d'erreur
+            {
+                ui.Do(() => ui.Control<NumericUpDown>("setTimeout2D").Value = 1500);
+                Assert.Empty(ui.Messages);
             }
         }
 
