@@ -172,9 +172,22 @@ namespace EVLAVIO.Tests
             Assert.Equal(tags.Length, Wait(ref button).Length);
         }
 
+        // une liaison où le lecteur ne répond plus
+        class SilentCom : AC_Com
+        {
+            public override event DisconnectedDevice DisconnectedDeviceEvent { add { } remove { } }
+            public override event SynchronousCommandSent SynchronousCommandEventSent { add { } remove { } }
+            public override event SynchronousResponseReceived SynchronousResponseFrameReceived { add { } remove { } }
+            public override event AsynchronousFrameReceived AsynchronousEventInformationFrameReceived { add { } remove { } }
+            public override event InvalidFrameReceived InvalidFrameInformationReceived { add { } remove { } }
+            public override void close() { }
+            public override bool SendSynchronousCommandAnWaitReply(SynchronousCommandFrame CommandFram, ref SynchronousResponseFrame ResponseFrame, int Timeout) { return false; }
+        }
+
         [Fact]
         public void L7_DrivesInputsOutputsLedsAndButtons()
         {
+            Assert.False(new ReaderIHM().Init(new SilentCom())); // entrées et sorties sans réponse : ni boutons ni LED
             AC_ReaderIHM ihm = device.ReaderIHM;
             Assert.Equal(new byte[] { 1, 2 }, ihm.Inputs.Select(io => io.Id));
             Assert.Equal(new[] { "LED1", "LED2", "LED3" }, ihm.Leds.Select(l => l.Name));

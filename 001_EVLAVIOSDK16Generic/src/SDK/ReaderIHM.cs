@@ -61,6 +61,7 @@ namespace JalteVik
             }
             catch
             {
+                return false;
             }
 
             return true;
