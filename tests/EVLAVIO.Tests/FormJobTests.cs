@@ -134,6 +134,7 @@ namespace EVLAVIO.Tests
                 ui.Do(() => power.Value = 40);
                 Assert.Equal(27m, ui.Do(() => power.Value));
                 Assert.Equal(27u, ui.Device.UHFReader.RFPower);
+                Assert.Contains(ui.Messages, m => m.StartsWith("40 is not valide Power"));
             }
         }
 
@@ -167,7 +168,7 @@ namespace EVLAVIO.Tests
                 ui.Do(() => timeout.Value = 100);
                 Assert.Equal(3000, ui.Device.Scanner.ReadTimeout);
                 Assert.Equal("3000", ui.Do(() => timeout.Text));
-                Assert.Contains(ui.Messages, m => m.StartsWith("ReadTimeout time value"));
+                Assert.Contains(ui.Messages, m => m.EndsWith(" is not valide value ReadTimeout\n"));
             }
             using (FormRunner ui = new FormRunner()) // sans lecteur : rien à envoyer, pas d'erreur
             {

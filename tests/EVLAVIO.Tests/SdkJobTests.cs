@@ -66,7 +66,7 @@ namespace EVLAVIO.Tests
         {
             device.Scanner.ReadTimeout = 2500;
             Assert.Equal(2500, device.Scanner.ReadTimeout);
-            device.Scanner.ReadTimeout = 20;
+            Assert.Throws<InvalidOperationException>(() => device.Scanner.ReadTimeout = 20);
             Assert.Equal(2500, device.Scanner.ReadTimeout);
 
             new Thread(() => { Thread.Sleep(300); reader.Send("barcode EAN_13 4006381333931"); }).Start();
@@ -111,7 +111,7 @@ namespace EVLAVIO.Tests
             Assert.Equal(new uint[] { 902750, 915250 }, uhf.HopeTable);
 
             RFPowerRange range = uhf.GetRFPowerRange();
-            uhf.RFPower = range.max + 1u; // refusé par le lecteur
+            Assert.Throws<InvalidOperationException>(() => uhf.RFPower = range.max + 1u); // refusé par le lecteur
             Assert.Equal(20u, uhf.RFPower);
             Assert.Equal(new[] { EpcC1G2Antenna.PortALeft, EpcC1G2Antenna.PortBRight }, uhf.GetAvailableAntenna());
             Assert.Equal(16, uhf.GetAvailableQValue().Length);

@@ -174,15 +174,15 @@ namespace MelvariaAPI
     // Résultat d'une opération sur un tag : mêmes valeurs que ErrorCode
     public enum ResponseError
     {
-        NoError = ErrorCode.FR_OK,
-        CrcError = ErrorCode.CRC_ERROR,
-        EofError = ErrorCode.EOF_ERROR,
-        UnknownCommand = ErrorCode.UNKNOWN_COMMAND,
-        InvalidParameter = ErrorCode.INVALID_PARAMETER,
-        TagNotFound = ErrorCode.TAG_NOT_FOUND,
-        WrongPassword = ErrorCode.WRONG_PASSWORD,
-        MemoryLocked = ErrorCode.MEMORY_LOCKED,
-        MemoryOverrun = ErrorCode.MEMORY_OVERRUN
+        NoError = (int)ErrorCode.FR_OK,
+        CrcError = (int)ErrorCode.CRC_ERROR,
+        EofError = (int)ErrorCode.EOF_ERROR,
+        UnknownCommand = (int)ErrorCode.UNKNOWN_COMMAND,
+        InvalidParameter = (int)ErrorCode.INVALID_PARAMETER,
+        TagNotFound = (int)ErrorCode.TAG_NOT_FOUND,
+        WrongPassword = (int)ErrorCode.WRONG_PASSWORD,
+        MemoryLocked = (int)ErrorCode.MEMORY_LOCKED,
+        MemoryOverrun = (int)ErrorCode.MEMORY_OVERRUN
     }
 
     public enum AsynchronousEventInformation

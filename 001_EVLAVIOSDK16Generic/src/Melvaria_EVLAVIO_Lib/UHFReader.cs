@@ -63,6 +63,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Antenna.Set");
                 }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on Antenna.Set");
+                }
             }
         }
 
@@ -107,6 +111,10 @@ namespace JalteVik
                 if (!com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
                     throw new TimeoutException("Time Out on QValue.Set");
+                }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on QValue.Set");
                 }
             }
         }
@@ -450,6 +458,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Modulation.Set");
                 }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on Modulation.Set");
+                }
             }
         }
 
@@ -504,6 +516,10 @@ namespace JalteVik
                 if (!com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
                     throw new TimeoutException("Time Out on RSSI.Set");
+                }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on RSSI.Set");
                 }
             }
         }
@@ -560,6 +576,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Counter.Set");
                 }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on Counter.Set");
+                }
             }
         }
 
@@ -604,6 +624,10 @@ namespace JalteVik
                 if (!com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
                     throw new TimeoutException("Time Out on Ton.Set");
+                }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on Ton.Set");
                 }
             }
         }
@@ -650,6 +674,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Toff.Set");
                 }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on Toff.Set");
+                }
             }
         }
 
@@ -691,6 +719,10 @@ namespace JalteVik
                 if (!com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
                     throw new TimeoutException("Time Out on RFPower.Set");
+                }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on RFPower.Set");
                 }
             }
         }
@@ -748,6 +780,10 @@ namespace JalteVik
                 if (!com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
                     throw new TimeoutException("Time Out on HopeTable.Set");
+                }
+                if (resFrame.ERR != ErrorCode.Success)
+                {
+                    throw new InvalidOperationException("Error " + resFrame.ERR + " on HopeTable.Set");
                 }
             }
         }

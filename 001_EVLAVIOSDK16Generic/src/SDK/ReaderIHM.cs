@@ -191,6 +191,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on BuzzerMode.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on BuzzerMode.Set");
+                }
             }
         }
 
@@ -230,6 +234,10 @@ namespace JalteVik
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on VibratorMode.Set");
+                }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on VibratorMode.Set");
                 }
             }
         }
@@ -271,6 +279,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on BarcodeButtonMode.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on BarcodeButtonMode.Set");
+                }
             }
         }
 
@@ -307,6 +319,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on RFIDButtonMode.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on RFIDButtonMode.Set");
+                }
             }
         }
 
@@ -341,6 +357,10 @@ namespace JalteVik
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on LED1Mode.Set");
+                }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on LED1Mode.Set");
                 }
             }
         }
@@ -382,6 +402,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on LED2Mode.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on LED2Mode.Set");
+                }
             }
         }
 
@@ -422,6 +446,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on LED3Mode.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on LED3Mode.Set");
+                }
             }
         }
         
@@ -457,6 +485,10 @@ namespace JalteVik
                 if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Device_GetKeyboardEmulatorprefix.Set");
+                }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorPrefixRFID.Set");
                 }
             }
         }
@@ -494,6 +526,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Device_GetKeyboardEmulatorSuffix.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorSuffixRFID.Set");
+                }
             }
         }
 
@@ -529,6 +565,10 @@ namespace JalteVik
                 if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Device_GetKeyboardEmulatorprefix 2D.Set");
+                }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorPrefix2D.Set");
                 }
             }
         }
@@ -566,6 +606,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Device_GetKeyboardEmulatorSuffix 2D.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorSuffix2D.Set");
+                }
             }
         }
 
@@ -601,6 +645,10 @@ namespace JalteVik
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("KeyboardReverseCapsLock set error");
+                }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardReverseCapsLock.Set");
                 }
             }
         }
@@ -642,6 +690,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("KeyboardEmulator start.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorPartialEPCStart.Set");
+                }
             }
         }
 
@@ -681,6 +733,10 @@ namespace JalteVik
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("KeyboardEmulator length.Set");
+                }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorPartialEPCLenght.Set");
                 }
             }
         }
@@ -722,6 +778,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on KeyboardEmulatorEndingStrings.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorEndingString.Set");
+                }
             }
         }
 
@@ -761,6 +821,10 @@ namespace JalteVik
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on KeyboardEmulatorFormats.Set");
+                }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorFormat.Set");
                 }
             }
         }
@@ -802,6 +866,10 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on KeyboardEmulatorReadModes.Set");
                 }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorReadMode.Set");
+                }
             }
         }
 
@@ -841,6 +909,10 @@ namespace JalteVik
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
                     throw new TimeoutException("Time Out on KeyboardEmulatorEncodings.Set");
+                }
+                if (srpCmdFrm.ERR != ErrorCode.NOERROR)
+                {
+                    throw new InvalidOperationException("Error " + srpCmdFrm.ERR + " on KeyboardEmulatorEncoding.Set");
                 }
             }
         }

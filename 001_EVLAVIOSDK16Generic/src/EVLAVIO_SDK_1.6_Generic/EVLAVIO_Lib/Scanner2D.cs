@@ -51,6 +51,8 @@ namespace JalteVik
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 1000) == false)
                     throw new TimeoutException("Time Out on ReadTimeOut.Set");
+                if (repFrame.ERR != ErrorCode.FR_OK)
+                    throw new InvalidOperationException("Error " + repFrame.ERR + " on ReadTimeOut.Set");
             }
         }
 
