@@ -82,7 +82,7 @@ namespace JalteVik
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (Com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 1000) == true)
                 {
-                    if (repFrame.ERR != ErrorCode.FR_OK)
+                    if (repFrame.ERR != ErrorCode.NOERROR)
                         return "Default_Name";
 
                     return System.Text.Encoding.Default.GetString(repFrame.DATA, 0, repFrame.DATA.Length);
@@ -102,7 +102,7 @@ namespace JalteVik
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (Com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 1000) == true)
                 {
-                    if (repFrame.ERR != ErrorCode.FR_OK)
+                    if (repFrame.ERR != ErrorCode.NOERROR)
                         return "Default_PN";
 
                     return System.Text.Encoding.Default.GetString(repFrame.DATA, 0, repFrame.DATA.Length);
@@ -122,7 +122,7 @@ namespace JalteVik
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (Com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 1000) == true)
                 {
-                    if (repFrame.ERR != ErrorCode.FR_OK)
+                    if (repFrame.ERR != ErrorCode.NOERROR)
                         return "Default_SN";
 
                     return System.Text.Encoding.Default.GetString(repFrame.DATA, 0, repFrame.DATA.Length);
@@ -142,7 +142,7 @@ namespace JalteVik
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (Com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 1000) == true)
                 {
-                    if (repFrame.ERR != ErrorCode.FR_OK)
+                    if (repFrame.ERR != ErrorCode.NOERROR)
                         return "Default_Version";
 
                     return System.Text.Encoding.Default.GetString(repFrame.DATA, 0, repFrame.DATA.Length);
@@ -162,7 +162,7 @@ namespace JalteVik
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (Com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 1000) == true)
                 {
-                    if (repFrame.ERR != ErrorCode.FR_OK)
+                    if (repFrame.ERR != ErrorCode.NOERROR)
                         return "None";
 
                     return System.Text.Encoding.Default.GetString(repFrame.DATA, 0, repFrame.DATA.Length);
@@ -180,10 +180,10 @@ namespace JalteVik
             SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
             if (Com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 1000) == true)
             {
-                if (repFrame.ERR != ErrorCode.FR_OK)
+                if (repFrame.ERR != ErrorCode.NOERROR)
                     return false;
 
-                if (repFrame.ERR == ErrorCode.FR_OK)
+                if (repFrame.ERR == ErrorCode.NOERROR)
                     return true;
             }
             return false;

@@ -26,7 +26,7 @@ namespace JalteVik
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 2000) == true)
                 {
-                    if (repFrame.ERR != ErrorCode.FR_OK)
+                    if (repFrame.ERR != ErrorCode.NOERROR)
                         return 0;
 
                     byte[] data;
@@ -51,7 +51,7 @@ namespace JalteVik
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 1000) == false)
                     throw new TimeoutException("Time Out on ReadTimeOut.Set");
-                if (repFrame.ERR != ErrorCode.FR_OK)
+                if (repFrame.ERR != ErrorCode.NOERROR)
                     throw new InvalidOperationException("Error " + repFrame.ERR + " on ReadTimeOut.Set");
             }
         }
@@ -70,7 +70,7 @@ namespace JalteVik
             SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
             if (com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, Timeout + 1) == true)
             {
-                if (repFrame.ERR != ErrorCode.FR_OK)
+                if (repFrame.ERR != ErrorCode.NOERROR)
                 {
                     codeReceived.Type = BareCodeType.NO_FOUND;
                     codeReceived.Data = null;

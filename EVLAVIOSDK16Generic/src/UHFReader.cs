@@ -32,7 +32,7 @@ namespace JalteVik
                 //Send the frame and wait the response, if it's False return TimeOut exception
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return EpcC1G2Antenna.PortALeft;
                     }
@@ -63,7 +63,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Antenna.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on Antenna.Set");
                 }
@@ -81,7 +81,7 @@ namespace JalteVik
                 //Send command with 1000ms time out
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return default(EpcC1G2QValue);
                     }
@@ -112,7 +112,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on QValue.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on QValue.Set");
                 }
@@ -130,7 +130,7 @@ namespace JalteVik
                 //Send the Command and wait response
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return new EpcC1G2Modulation
                         {
@@ -458,7 +458,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Modulation.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on Modulation.Set");
                 }
@@ -477,7 +477,7 @@ namespace JalteVik
                 //Send command with 1000ms time out
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return (false);
                     }
@@ -517,7 +517,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on RSSI.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on RSSI.Set");
                 }
@@ -536,7 +536,7 @@ namespace JalteVik
                 //Send command with 1000ms time out
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return (false);
                     }
@@ -576,7 +576,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Counter.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on Counter.Set");
                 }
@@ -595,7 +595,7 @@ namespace JalteVik
                 //Send command with 1000ms time out
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return 0;
                     }
@@ -625,7 +625,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Ton.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on Ton.Set");
                 }
@@ -644,7 +644,7 @@ namespace JalteVik
                 //Send command with 1000ms time out
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return 0;
                     }
@@ -674,7 +674,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on Toff.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on Toff.Set");
                 }
@@ -692,7 +692,7 @@ namespace JalteVik
                 //Send command with 1000ms time out
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return 0;
                     }
@@ -720,7 +720,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on RFPower.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on RFPower.Set");
                 }
@@ -738,7 +738,7 @@ namespace JalteVik
                 //Send command with 1000ms time out
                 if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
                 {
-                    if (resFrame.ERR != ErrorCode.Success)
+                    if (resFrame.ERR != ErrorCode.NOERROR)
                     {
                         return null;
                     }
@@ -781,7 +781,7 @@ namespace JalteVik
                 {
                     throw new TimeoutException("Time Out on HopeTable.Set");
                 }
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     throw new InvalidOperationException("Error " + resFrame.ERR + " on HopeTable.Set");
                 }
@@ -798,7 +798,7 @@ namespace JalteVik
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
                 //Check the return state to check if the return data is valid or not
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     //Get string from bytes
                     string parameterStr = Encoding.Default.GetString(resFrame.DATA);
@@ -844,7 +844,7 @@ namespace JalteVik
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
                 //Check the return state to check if the return data is valid or not
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     //Get string from bytes
                     string parameterStr = Encoding.Default.GetString(resFrame.DATA);
@@ -890,7 +890,7 @@ namespace JalteVik
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
                 //Check the return state to check if the return data is valid or not
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     //Get string from bytes
                     string parameterStr = Encoding.Default.GetString(resFrame.DATA);
@@ -1080,7 +1080,7 @@ namespace JalteVik
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
                 //Check the return state to check if the return data is valid or not
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     //Get string from bytes
                     string parameterStr = Encoding.Default.GetString(resFrame.DATA);
@@ -1126,7 +1126,7 @@ namespace JalteVik
             {
                 RFPowerRange output = new RFPowerRange();
 
-                if (resFrame.ERR != ErrorCode.Success)
+                if (resFrame.ERR != ErrorCode.NOERROR)
                 {
                     output.min = 0x00;
                     output.max = 0x00;
@@ -1173,7 +1173,7 @@ namespace JalteVik
             //Send command with 1000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     return ResponseError.NoError;
                 }
@@ -1216,7 +1216,7 @@ namespace JalteVik
             //Send command with 1000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     return ResponseError.NoError;
                 }
@@ -1277,7 +1277,7 @@ namespace JalteVik
             //Send command with 1000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     return ResponseError.NoError;
                 }
@@ -1329,7 +1329,7 @@ namespace JalteVik
             //Send command with 5000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 5000))
             {
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     ReadMemoryValue = resFrame.DATA;
                     return ResponseError.NoError;
@@ -1373,7 +1373,7 @@ namespace JalteVik
             //Send command with 2000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 2000))
             {
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     return ResponseError.NoError;
                 }
@@ -1406,7 +1406,7 @@ namespace JalteVik
             //Send command with 4000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 4000))
             {
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     //Read Byte array data
                     List<EpcC1G2InventoryResult> output = new List<EpcC1G2InventoryResult>();
@@ -1619,7 +1619,7 @@ namespace JalteVik
             //Send command with 1000ms time out
             if (com.SendSynchronousCommandAnWaitReply(cmdFrame, ref resFrame, 1000))
             {
-                if (resFrame.ERR == ErrorCode.Success)
+                if (resFrame.ERR == ErrorCode.NOERROR)
                 {
                     return ResponseError.NoError;
                 }

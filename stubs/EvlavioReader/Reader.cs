@@ -171,17 +171,17 @@ namespace EvlavioReader
         {
             lock (this)
             {
-                if (cls == ClassCode.SYSTEM && cmd == CommandCode.DoNothing) Respond(ErrorCode.FR_OK);
-                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.See) Respond(ErrorCode.FR_OK, Encoding.ASCII.GetBytes(Name));
-                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.PARTNO) Respond(ErrorCode.FR_OK, Encoding.ASCII.GetBytes(PN));
-                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.SerialNB) Respond(ErrorCode.FR_OK, Encoding.ASCII.GetBytes(SN));
-                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.Version) Respond(ErrorCode.FR_OK, Encoding.ASCII.GetBytes(Version));
-                else if (cls == ClassCode.BlueTooth && cmd == CommandCode.Version) Respond(ErrorCode.FR_OK, Encoding.ASCII.GetBytes(BluetoothVersion));
-                else if (cls == ClassCode.INVENTORY && cmd == CommandCode.See) Respond(ErrorCode.FR_OK, Settings["See"]);
+                if (cls == ClassCode.SYSTEM && cmd == CommandCode.DoNothing) Respond(ErrorCode.NOERROR);
+                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.See) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(Name));
+                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.PARTNO) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(PN));
+                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.SerialNB) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(SN));
+                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.Version) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(Version));
+                else if (cls == ClassCode.BlueTooth && cmd == CommandCode.Version) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(BluetoothVersion));
+                else if (cls == ClassCode.INVENTORY && cmd == CommandCode.See) Respond(ErrorCode.NOERROR, Settings["See"]);
                 else if (cls == ClassCode.INVENTORY && cmd == CommandCode.Set) SetSetting("See", data);
                 else if (cls == ClassCode.INVENTORY && cmd == CommandCode.Start) StartBarcodeRead();
                 else if (cls == ClassCode.UHF) HandleUHF(cmd, data);
-                else if (cls == ClassCode.Class1) HandleIHM(cmd, data);
+                else if (cls == ClassCode.IHM) HandleIHM(cmd, data);
                 else Respond(ErrorCode.UNKNOWN_COMMAND);
             }
         }
@@ -194,7 +194,7 @@ namespace EvlavioReader
                 return;
             }
             Settings[key] = value;
-            Respond(ErrorCode.FR_OK);
+            Respond(ErrorCode.NOERROR);
         }
 
         // Get/Set d'un réglage : la commande Set porte le nom de la Get
@@ -207,7 +207,7 @@ namespace EvlavioReader
                 if (data.Length == 0 || !Settings.ContainsKey(key + data[0]))
                     Respond(ErrorCode.INVALID_PARAMETER);
                 else if (name.StartsWith("Get"))
-                    Respond(ErrorCode.FR_OK, Settings[key + data[0]]);
+                    Respond(ErrorCode.NOERROR, Settings[key + data[0]]);
                 else
                     SetSetting(key + data[0], data.Skip(1).ToArray());
                 return true;
@@ -215,7 +215,7 @@ namespace EvlavioReader
             if (!Settings.ContainsKey(key))
                 return false;
             if (name.StartsWith("Get"))
-                Respond(ErrorCode.FR_OK, Settings[key]);
+                Respond(ErrorCode.NOERROR, Settings[key]);
             else
                 SetSetting(key, data);
             return true;
@@ -227,46 +227,46 @@ namespace EvlavioReader
                 return;
             switch (cmd)
             {
-                case CommandCode.GetAllGpioOutput: Respond(ErrorCode.FR_OK, List(Outputs.Keys.Select(k => (int)k), c => Outputs[(byte)c])); break;
-                case CommandCode.GetAllGpioInput: Respond(ErrorCode.FR_OK, List(Inputs.Keys.Select(k => (int)k), c => Inputs[(byte)c])); break;
+                case CommandCode.GetAllGpioOutput: Respond(ErrorCode.NOERROR, List(Outputs.Keys.Select(k => (int)k), c => Outputs[(byte)c])); break;
+                case CommandCode.GetAllGpioInput: Respond(ErrorCode.NOERROR, List(Inputs.Keys.Select(k => (int)k), c => Inputs[(byte)c])); break;
                 case CommandCode.GetGpioOutputValue:
                 case CommandCode.GetGpioInputStateChk:
                     Dictionary<byte, byte> values = cmd == CommandCode.GetGpioOutputValue ? OutputValues : InputValues;
-                    if (data.Length == 1 && values.ContainsKey(data[0])) Respond(ErrorCode.FR_OK, new byte[] { values[data[0]] });
+                    if (data.Length == 1 && values.ContainsKey(data[0])) Respond(ErrorCode.NOERROR, new byte[] { values[data[0]] });
                     else Respond(ErrorCode.INVALID_PARAMETER);
                     break;
                 case CommandCode.SetGpioValue:
-                    if (data.Length == 2 && OutputValues.ContainsKey(data[0]) && data[1] <= 1) { OutputValues[data[0]] = data[1]; Respond(ErrorCode.FR_OK); }
+                    if (data.Length == 2 && OutputValues.ContainsKey(data[0]) && data[1] <= 1) { OutputValues[data[0]] = data[1]; Respond(ErrorCode.NOERROR); }
                     else Respond(ErrorCode.INVALID_PARAMETER);
                     break;
                 case CommandCode.SetLedColorNrg:
-                    if (data.Length == 5 && data[0] >= 1 && data[0] <= 3) { LedColors[data[0]] = data.Skip(1).ToArray(); Respond(ErrorCode.FR_OK); }
+                    if (data.Length == 5 && data[0] >= 1 && data[0] <= 3) { LedColors[data[0]] = data.Skip(1).ToArray(); Respond(ErrorCode.NOERROR); }
                     else Respond(ErrorCode.INVALID_PARAMETER);
                     break;
-                case CommandCode.GetAllBuzzerModes: Respond(ErrorCode.FR_OK, EnumList(typeof(BuzzerModes))); break;
-                case CommandCode.GetAllBuzzerTones: Respond(ErrorCode.FR_OK, EnumList(typeof(BuzzerTones))); break;
-                case CommandCode.GetAllVibratorModes: Respond(ErrorCode.FR_OK, EnumList(typeof(VibratorModes))); break;
-                case CommandCode.GetAllVibratorTones: Respond(ErrorCode.FR_OK, EnumList(typeof(VibratorTones))); break;
-                case CommandCode.GetAllBarcodeButtonModes: Respond(ErrorCode.FR_OK, EnumList(typeof(BarcodeButtonModes))); break;
-                case CommandCode.GetAvailableRfidButtonModes: Respond(ErrorCode.FR_OK, EnumList(typeof(RFIDButtonModes))); break;
-                case CommandCode.GetLED1Modes: Respond(ErrorCode.FR_OK, EnumList(typeof(LED1Modes))); break;
-                case CommandCode.GetLED2Modes: Respond(ErrorCode.FR_OK, EnumList(typeof(LED2Modes))); break;
-                case CommandCode.GetLED3Modes: Respond(ErrorCode.FR_OK, EnumList(typeof(LED3Modes))); break;
-                case CommandCode.GetAvailableKeyboardEmulatorEndingString: Respond(ErrorCode.FR_OK, EnumList(typeof(KeyboardEmulatorEndingStrings))); break;
-                case CommandCode.GetAvailableKeyboardEmulatorFormat: Respond(ErrorCode.FR_OK, EnumList(typeof(KeyboardEmulatorFormats))); break;
-                case CommandCode.GetAvailableKeyboardEmulatorReadMode: Respond(ErrorCode.FR_OK, EnumList(typeof(KeyboardEmulatorReadModes), 2)); break;
-                case CommandCode.GetAvailableKeyboardEmulatorEncoding: Respond(ErrorCode.FR_OK, EnumList(typeof(KeyboardEmulatorEncodings))); break;
-                case CommandCode.GetAvailableClasses: Respond(ErrorCode.FR_OK, EnumList(typeof(ClassCode))); break;
+                case CommandCode.GetAllBuzzerModes: Respond(ErrorCode.NOERROR, EnumList(typeof(BuzzerModes))); break;
+                case CommandCode.GetAllBuzzerTones: Respond(ErrorCode.NOERROR, EnumList(typeof(BuzzerTones))); break;
+                case CommandCode.GetAllVibratorModes: Respond(ErrorCode.NOERROR, EnumList(typeof(VibratorModes))); break;
+                case CommandCode.GetAllVibratorTones: Respond(ErrorCode.NOERROR, EnumList(typeof(VibratorTones))); break;
+                case CommandCode.GetAllBarcodeButtonModes: Respond(ErrorCode.NOERROR, EnumList(typeof(BarcodeButtonModes))); break;
+                case CommandCode.GetAvailableRfidButtonModes: Respond(ErrorCode.NOERROR, EnumList(typeof(RFIDButtonModes))); break;
+                case CommandCode.GetLED1Modes: Respond(ErrorCode.NOERROR, EnumList(typeof(LED1Modes))); break;
+                case CommandCode.GetLED2Modes: Respond(ErrorCode.NOERROR, EnumList(typeof(LED2Modes))); break;
+                case CommandCode.GetLED3Modes: Respond(ErrorCode.NOERROR, EnumList(typeof(LED3Modes))); break;
+                case CommandCode.GetAvailableKeyboardEmulatorEndingString: Respond(ErrorCode.NOERROR, EnumList(typeof(KeyboardEmulatorEndingStrings))); break;
+                case CommandCode.GetAvailableKeyboardEmulatorFormat: Respond(ErrorCode.NOERROR, EnumList(typeof(KeyboardEmulatorFormats))); break;
+                case CommandCode.GetAvailableKeyboardEmulatorReadMode: Respond(ErrorCode.NOERROR, EnumList(typeof(KeyboardEmulatorReadModes), 2)); break;
+                case CommandCode.GetAvailableKeyboardEmulatorEncoding: Respond(ErrorCode.NOERROR, EnumList(typeof(KeyboardEmulatorEncodings))); break;
+                case CommandCode.GetAvailableClasses: Respond(ErrorCode.NOERROR, EnumList(typeof(ClassCode))); break;
                 case CommandCode.GetAvailableCommands:
-                    if (data.Length == 1 && Enum.IsDefined(typeof(ClassCode), (int)data[0])) Respond(ErrorCode.FR_OK, EnumList(typeof(CommandCode)));
+                    if (data.Length == 1 && Enum.IsDefined(typeof(ClassCode), (int)data[0])) Respond(ErrorCode.NOERROR, EnumList(typeof(CommandCode)));
                     else Respond(ErrorCode.INVALID_PARAMETER);
                     break;
-                case CommandCode.PlayBuzzerTone: Respond(data.Length == 1 && Enum.IsDefined(typeof(BuzzerTones), (int)data[0]) ? ErrorCode.FR_OK : ErrorCode.INVALID_PARAMETER); break;
-                case CommandCode.PlayVibratorTone: Respond(data.Length == 1 && Enum.IsDefined(typeof(VibratorTones), (int)data[0]) ? ErrorCode.FR_OK : ErrorCode.INVALID_PARAMETER); break;
-                case CommandCode.LoadFactorySetting: LoadFactory(); Respond(ErrorCode.FR_OK); break;
+                case CommandCode.PlayBuzzerTone: Respond(data.Length == 1 && Enum.IsDefined(typeof(BuzzerTones), (int)data[0]) ? ErrorCode.NOERROR : ErrorCode.INVALID_PARAMETER); break;
+                case CommandCode.PlayVibratorTone: Respond(data.Length == 1 && Enum.IsDefined(typeof(VibratorTones), (int)data[0]) ? ErrorCode.NOERROR : ErrorCode.INVALID_PARAMETER); break;
+                case CommandCode.LoadFactorySetting: LoadFactory(); Respond(ErrorCode.NOERROR); break;
                 case CommandCode.SaveFactorySetting:
                     File.WriteAllLines(settingsFile, Settings.Select(s => s.Key + "=" + BitConverter.ToString(s.Value).Replace("-", "")));
-                    Respond(ErrorCode.FR_OK);
+                    Respond(ErrorCode.NOERROR);
                     break;
                 default: Respond(ErrorCode.UNKNOWN_COMMAND); break;
             }
@@ -299,24 +299,24 @@ namespace EvlavioReader
                 return;
             switch (cmd)
             {
-                case CommandCode.GetEpcC1G2InventoryParams: Respond(ErrorCode.FR_OK, EnumList(typeof(EpcC1G2InventoryParameter))); break;
-                case CommandCode.GetAvailableEpcC1G2Antenna: Respond(ErrorCode.FR_OK, EnumList(typeof(EpcC1G2Antenna))); break;
-                case CommandCode.GetEpcC1G2AvailableModulations: Respond(ErrorCode.FR_OK, List(Enumerable.Range(1, 24), c => "")); break;
+                case CommandCode.GetEpcC1G2InventoryParams: Respond(ErrorCode.NOERROR, EnumList(typeof(EpcC1G2InventoryParameter))); break;
+                case CommandCode.GetAvailableEpcC1G2Antenna: Respond(ErrorCode.NOERROR, EnumList(typeof(EpcC1G2Antenna))); break;
+                case CommandCode.GetEpcC1G2AvailableModulations: Respond(ErrorCode.NOERROR, List(Enumerable.Range(1, 24), c => "")); break;
                 case CommandCode.GetEpcC1G2AvailableQs:
-                    Respond(ErrorCode.FR_OK, Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(0, 16).Select(q => q.ToString("D2") + "Q;"))));
+                    Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(0, 16).Select(q => q.ToString("D2") + "Q;"))));
                     break;
-                case CommandCode.GetEpcC1G2RFPowerRange: Respond(ErrorCode.FR_OK, new byte[] { 10, 27, 1 }); break;
-                case CommandCode.SingleEpcInventory: Respond(ErrorCode.FR_OK, Inventory()); break;
+                case CommandCode.GetEpcC1G2RFPowerRange: Respond(ErrorCode.NOERROR, new byte[] { 10, 27, 1 }); break;
+                case CommandCode.SingleEpcInventory: Respond(ErrorCode.NOERROR, Inventory()); break;
                 case CommandCode.StartEpcC1G2ConInventory:
                     if (continuous == null)
                         continuous = new Timer(o => { lock (this) if (continuous != null) Event(AsynchronousEventInformation.EventWhenContinuousEpcC1G2Inventory, Inventory()); }, null, 100, 200);
-                    Respond(ErrorCode.FR_OK);
+                    Respond(ErrorCode.NOERROR);
                     break;
                 case CommandCode.StopEpcC1G2ConInventory:
                     if (continuous != null)
                         continuous.Dispose();
                     continuous = null;
-                    Respond(ErrorCode.FR_OK);
+                    Respond(ErrorCode.NOERROR);
                     break;
                 case CommandCode.ReadMemory:
                 case CommandCode.WriteMemory:
@@ -362,7 +362,7 @@ namespace EvlavioReader
                     if (pwd == 0 || pwd != tag.KillPassword)
                         return ErrorCode.WRONG_PASSWORD;
                     tag.Killed = true;
-                    return ErrorCode.FR_OK;
+                    return ErrorCode.NOERROR;
 
                 case CommandCode.ReadMemory:
                 case CommandCode.WriteMemory:
@@ -377,7 +377,7 @@ namespace EvlavioReader
                         {
                             if ((bank == 0 && !secured) || (bank == 2 && tag.HideTid) || (bank == 3 && tag.HideUser))
                                 return ErrorCode.MEMORY_LOCKED;
-                            return new TagResult { Error = ErrorCode.FR_OK, Data = mem.Skip(start).Take(len).ToArray() };
+                            return new TagResult { Error = ErrorCode.NOERROR, Data = mem.Skip(start).Take(len).ToArray() };
                         }
                         if (p.Length != 4 + len)
                             return ErrorCode.INVALID_PARAMETER;
@@ -387,7 +387,7 @@ namespace EvlavioReader
                         if (tag.Permalocked.Contains(bank) || (tag.Locked.Contains(bank) && !secured))
                             return ErrorCode.MEMORY_LOCKED;
                         Array.Copy(p, 4, mem, start, len);
-                        return ErrorCode.FR_OK;
+                        return ErrorCode.NOERROR;
                     }
 
                 case CommandCode.LockMemory:
@@ -407,7 +407,7 @@ namespace EvlavioReader
                         }
                         if (tag.Locked.Contains(4) || tag.Locked.Contains(5)) tag.Locked.Add(0);
                         if (tag.Permalocked.Contains(4) || tag.Permalocked.Contains(5)) tag.Permalocked.Add(0);
-                        return ErrorCode.FR_OK;
+                        return ErrorCode.NOERROR;
                     }
 
                 case CommandCode.PermaLockMemory:
@@ -421,7 +421,7 @@ namespace EvlavioReader
                         for (int i = 0; i < Math.Min(range, 16); i++)
                             if ((value & (0x8000 >> i)) != 0)
                                 (p[1] == 1 ? tag.PermalockedUserWords : tag.LockedUserWords).Add(start + i);
-                        return ErrorCode.FR_OK;
+                        return ErrorCode.NOERROR;
                     }
 
                 default: // EpcUntraceable : U, EPC, nouvelle longueur, TID, USER, portée
@@ -434,7 +434,7 @@ namespace EvlavioReader
                             tag.Epc[2] = (byte)(p[2] << 3);
                         tag.HideTid = p[3] != 0;
                         tag.HideUser = p[4] != 0;
-                        return ErrorCode.FR_OK;
+                        return ErrorCode.NOERROR;
                     }
             }
         }
@@ -466,7 +466,7 @@ namespace EvlavioReader
                 {
                     pendingBarcode.Dispose();
                     pendingBarcode = null;
-                    Respond(ErrorCode.FR_OK, data);
+                    Respond(ErrorCode.NOERROR, data);
                 }
                 else
                     Event(AsynchronousEventInformation.SCAN_BARECODE, data);

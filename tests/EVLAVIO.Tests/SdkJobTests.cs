@@ -240,8 +240,8 @@ namespace EVLAVIO.Tests
             Assert.Equal(3, ihm.GetAvailableLED2Modes().Length + ihm.GetAvailableLED3Modes().Length - 3);
             Assert.Equal(5, ihm.GetAvailableBarcodeButtonModes().Length);
             Assert.Equal(3, ihm.GetAvailableRFIDButtonModes().Length);
-            Assert.Equal(ErrorCode.FR_OK, ihm.BuzzerTone(ihm.GetAvailableBuzzerTones().Last()));
-            Assert.Equal(ErrorCode.FR_OK, ihm.VibratorTone(ihm.GetAvailableVibratorTones().Last()));
+            Assert.Equal(ErrorCode.NOERROR, ihm.BuzzerTone(ihm.GetAvailableBuzzerTones().Last()));
+            Assert.Equal(ErrorCode.NOERROR, ihm.VibratorTone(ihm.GetAvailableVibratorTones().Last()));
             Assert.Equal(ErrorCode.INVALID_PARAMETER, ihm.BuzzerTone((BuzzerTones)9));
         }
 
@@ -284,9 +284,9 @@ namespace EVLAVIO.Tests
         {
             AC_ReaderIHM ihm = device.ReaderIHM;
             ihm.KeyboardEmulatorPrefix2D = "saved";
-            Assert.Equal(ErrorCode.FR_OK, ihm.SaveFactorySetting());
+            Assert.Equal(ErrorCode.NOERROR, ihm.SaveFactorySetting());
             ihm.KeyboardEmulatorPrefix2D = "changed";
-            Assert.Equal(ErrorCode.FR_OK, ihm.LoadFactorySetting());
+            Assert.Equal(ErrorCode.NOERROR, ihm.LoadFactorySetting());
             Assert.Equal("", ihm.KeyboardEmulatorPrefix2D);
             Assert.Equal(27u, device.UHFReader.RFPower);
             Assert.Equal(new byte[] { 1, 2, 3 }, ihm.GetAvailableClasses());

@@ -45,7 +45,7 @@ namespace MelvariaAPI
 
     public enum ClassCode
     {
-        Class1 = 0x01,    // IHM : boutons, LEDs, buzzer, vibreur, émulation clavier
+        IHM = 0x01,       // IHM : boutons, LEDs, buzzer, vibreur, émulation clavier
         SYSTEM = 0x10,
         BlueTooth = 0x11,
         INVENTORY = 0x20, // lecteur 2D
@@ -91,7 +91,7 @@ namespace MelvariaAPI
         StopEpcC1G2ConInventory = 0x28,
         EpcUntraceable = 0x29,
 
-        // Class1
+        // IHM
         GetAllGpioOutput = 0x40,
         GetAllGpioInput = 0x41,
         GetGpioOutputValue = 0x42,
@@ -158,9 +158,7 @@ namespace MelvariaAPI
     // Champ ERR d'une réponse synchrone
     public enum ErrorCode
     {
-        FR_OK = 0x00,
-        Success = FR_OK,
-        NOERROR = FR_OK,
+        NOERROR = 0x00,
         CRC_ERROR = 0x01,
         EOF_ERROR = 0x02,
         UNKNOWN_COMMAND = 0x03,
@@ -174,7 +172,7 @@ namespace MelvariaAPI
     // Résultat d'une opération sur un tag : mêmes valeurs que ErrorCode
     public enum ResponseError
     {
-        NoError = (int)ErrorCode.FR_OK,
+        NoError = (int)ErrorCode.NOERROR,
         CrcError = (int)ErrorCode.CRC_ERROR,
         EofError = (int)ErrorCode.EOF_ERROR,
         UnknownCommand = (int)ErrorCode.UNKNOWN_COMMAND,

@@ -72,7 +72,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllGpioOutput);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAllGpioOutput);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -107,7 +107,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllGpioInput);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAllGpioInput);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -158,7 +158,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetBuzzerMode);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetBuzzerMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -185,7 +185,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1]{ (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetBuzzerMode, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetBuzzerMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -202,7 +202,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetVibratorMode);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetVibratorMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -229,7 +229,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetVibratorMode, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetVibratorMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -246,7 +246,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetBarcodeButtonMode);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetBarcodeButtonMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -273,7 +273,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetBarcodeButtonMode, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetBarcodeButtonMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -290,7 +290,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetRFIDButtonMode);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetRFIDButtonMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -313,7 +313,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetRFIDButtonMode, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetRFIDButtonMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -329,7 +329,7 @@ namespace JalteVik
         public override LED1Modes LED1Mode {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED1Mode);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetLED1Mode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -352,7 +352,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetLED1Mode, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetLED1Mode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -369,7 +369,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED2Mode);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetLED2Mode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -396,7 +396,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetLED2Mode, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetLED2Mode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -413,7 +413,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED3Mode);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetLED3Mode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -440,7 +440,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetLED3Mode, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetLED3Mode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -457,7 +457,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorPrefixRfid);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorPrefixRfid);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -480,7 +480,7 @@ namespace JalteVik
                 {
                     data[i] = (byte)value[i];
                 }
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorPrefixRfid, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorPrefixRfid, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -497,7 +497,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorSuffixRfid);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorSuffixRfid);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -520,7 +520,7 @@ namespace JalteVik
                 {
                     data[i] = (byte)value[i];
                 }
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorSuffixRfid, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorSuffixRfid, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -537,7 +537,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorPrefix2D);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorPrefix2D);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -560,7 +560,7 @@ namespace JalteVik
                 {
                     data[i] = (byte)value[i];
                 }
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorPrefix2D, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorPrefix2D, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -577,7 +577,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorSuffix2D);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorSuffix2D);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -600,7 +600,7 @@ namespace JalteVik
                 {
                     data[i] = (byte)value[i];
                 }
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorSuffix2D, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorSuffix2D, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -617,7 +617,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorReverseCapsLock);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorReverseCapsLock);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -640,7 +640,7 @@ namespace JalteVik
             {
                 byte[] data = new byte[1];
                 data[0] = value;
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorReverseCapsLock, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorReverseCapsLock, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -657,7 +657,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorPartialEPCStart);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorPartialEPCStart);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -684,7 +684,7 @@ namespace JalteVik
             {
                 byte[] data = new byte[1];
                 data[0] = value;
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorPartialEPCStart, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorPartialEPCStart, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -701,7 +701,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorPartialEPCLenght);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorPartialEPCLenght);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -728,7 +728,7 @@ namespace JalteVik
             {
                 byte[] data = new byte[1];
                 data[0] = value;
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorPartialEPCLenght, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorPartialEPCLenght, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -745,7 +745,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorEndingString);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorEndingString);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -772,7 +772,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorEndingString, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorEndingString, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -789,7 +789,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorFormat);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorFormat);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -816,7 +816,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorFormat, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorFormat, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -833,7 +833,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorReadMode);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorReadMode);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -860,7 +860,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorReadMode, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorReadMode, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -877,7 +877,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetKeyboardEmulatorEncoding);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetKeyboardEmulatorEncoding);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -904,7 +904,7 @@ namespace JalteVik
             set
             {
                 byte[] data = new byte[1] { (byte)value };
-                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetKeyboardEmulatorEncoding, data);
+                SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetKeyboardEmulatorEncoding, data);
                 SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
                 if (!this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
                 {
@@ -920,7 +920,7 @@ namespace JalteVik
         public override bool SetLEDColor(byte LEDID, LedColor NewColor)
         {
             byte[] data = new byte[5] { LEDID , NewColor.Red, NewColor.Green, NewColor.Blue, NewColor.Brightness };
-            SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetLedColorNrg, data);
+            SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetLedColorNrg, data);
             SynchronousResponseFrame rspFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, ref rspFrm, 1000))
             {
@@ -939,7 +939,7 @@ namespace JalteVik
         public override bool SetGPIOOutputValue(byte OuputID, IOValue NewValue)
         {
             byte[] data = new byte[2] { OuputID, Convert.ToByte(NewValue) };
-            SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SetGpioValue, data);
+            SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SetGpioValue, data);
             SynchronousResponseFrame rspFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, ref rspFrm, 1000))
             {
@@ -958,7 +958,7 @@ namespace JalteVik
         public override IOValue GetGPIOOutputValue(byte output)
         {
             byte[] data = new byte[1] { output };
-            SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetGpioOutputValue, data);
+            SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetGpioOutputValue, data);
             SynchronousResponseFrame rspFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, ref rspFrm, 1000))
             {
@@ -991,7 +991,7 @@ namespace JalteVik
         public override IOValue GetGPIOInputValue(byte output)
         {
             byte[] data = new byte[1] { output };
-            SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetGpioInputStateChk, data);
+            SynchronousCommandFrame cmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetGpioInputStateChk, data);
             SynchronousResponseFrame rspFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(cmdFrm, ref rspFrm, 1000))
             {
@@ -1038,7 +1038,7 @@ namespace JalteVik
 
         public override BuzzerModes[] GetAvailableBuzzerModes()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllBuzzerModes);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAllBuzzerModes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1074,7 +1074,7 @@ namespace JalteVik
 
         public override BuzzerTones[] GetAvailableBuzzerTones()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllBuzzerTones);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAllBuzzerTones);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1110,7 +1110,7 @@ namespace JalteVik
 
         public override VibratorModes[] GetAvailableVibratorModes()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllVibratorModes);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAllVibratorModes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1146,7 +1146,7 @@ namespace JalteVik
 
         public override VibratorTones[] GetAvailableVibratorTones()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllVibratorTones);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAllVibratorTones);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1182,7 +1182,7 @@ namespace JalteVik
 
         public override BarcodeButtonModes[] GetAvailableBarcodeButtonModes()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAllBarcodeButtonModes);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAllBarcodeButtonModes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1218,7 +1218,7 @@ namespace JalteVik
 
         public override RFIDButtonModes[] GetAvailableRFIDButtonModes()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableRfidButtonModes);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAvailableRfidButtonModes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1254,7 +1254,7 @@ namespace JalteVik
         
         public override LED1Modes[] GetAvailableLED1Modes()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED1Modes);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetLED1Modes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1290,7 +1290,7 @@ namespace JalteVik
 
         public override LED2Modes[] GetAvailableLED2Modes()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED2Modes);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetLED2Modes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1326,7 +1326,7 @@ namespace JalteVik
 
         public override LED3Modes[] GetAvailableLED3Modes()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetLED3Modes);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetLED3Modes);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1363,7 +1363,7 @@ namespace JalteVik
         // Permet de récuperer les classans disponibles 
         public override byte[] GetAvailableClasses()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableClasses);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAvailableClasses);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1394,7 +1394,7 @@ namespace JalteVik
         public override byte[] GetAvailableCommands(byte iclass)
         {
             byte[] data = new byte[1] { iclass };
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableCommands,data);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAvailableCommands,data);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1423,7 +1423,7 @@ namespace JalteVik
 
         public override KeyboardEmulatorEndingStrings[] GetAvailableKeyboardEmulatorEndingStrings()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableKeyboardEmulatorEndingString);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAvailableKeyboardEmulatorEndingString);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1459,7 +1459,7 @@ namespace JalteVik
 
         public override KeyboardEmulatorFormats[] GetAvailableKeyboardEmulatorFormats()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableKeyboardEmulatorFormat);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAvailableKeyboardEmulatorFormat);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1495,7 +1495,7 @@ namespace JalteVik
 
         public override KeyboardEmulatorReadModes[] GetAvailableKeyboardEmulatorReadModes()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableKeyboardEmulatorReadMode);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAvailableKeyboardEmulatorReadMode);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1531,7 +1531,7 @@ namespace JalteVik
 
         public override KeyboardEmulatorEncodings[] GetAvailableKeyboardEmulatorEncodings()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.GetAvailableKeyboardEmulatorEncoding);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAvailableKeyboardEmulatorEncoding);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1568,7 +1568,7 @@ namespace JalteVik
         public override ErrorCode BuzzerTone(BuzzerTones Tone)
         {
             byte[] tone = new byte[1] {Convert.ToByte((int)Tone)};
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.PlayBuzzerTone,tone);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.PlayBuzzerTone,tone);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1583,7 +1583,7 @@ namespace JalteVik
         public override ErrorCode VibratorTone(VibratorTones Tone)
         {
             byte[] tone = new byte[1] { Convert.ToByte((int)Tone) };
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.PlayVibratorTone, tone);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.PlayVibratorTone, tone);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1597,7 +1597,7 @@ namespace JalteVik
 
         public override ErrorCode LoadFactorySetting()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.LoadFactorySetting);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.LoadFactorySetting);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
@@ -1611,7 +1611,7 @@ namespace JalteVik
 
         public override ErrorCode SaveFactorySetting()
         {
-            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.Class1, CommandCode.SaveFactorySetting);
+            SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.SaveFactorySetting);
             SynchronousResponseFrame srpCmdFrm = new SynchronousResponseFrame();
             if (this.com.SendSynchronousCommandAnWaitReply(scrCmdFrm, ref srpCmdFrm, 1000))
             {
