@@ -122,7 +122,6 @@ namespace JalteVik
             if (serialPort.IsOpen == false)
                 return;
 
-            SerialPort sp = (SerialPort)sender;
             byte[] indata = new byte[serialPort.BytesToRead];
             int i = 0;
             while (i < indata.Length)
@@ -144,7 +143,7 @@ namespace JalteVik
             {
                 SynchronousResponseFrame sendFrame = new SynchronousResponseFrame
                 {
-                    SOF = (byte)responseFrame.SOF,
+                    SOF = responseFrame.SOF,
                     ERR = (ErrorCode)responseFrame.ERR,
                     LEN = responseFrame.GetLEN(),
                     DATA = responseFrame.DATA.ToArray(),
@@ -158,7 +157,7 @@ namespace JalteVik
             {
                 AsynchronousFrame sendFrame = new AsynchronousFrame
                 {
-                    STX = (byte)responseFrame.SOF,
+                    STX = responseFrame.SOF,
                     AEI = (AsynchronousEventInformation)responseFrame.ERR,
                     LEN = responseFrame.GetLEN(),
                     DATA = responseFrame.DATA.ToArray(),

@@ -29,11 +29,8 @@ namespace JalteVik
                     if (repFrame.ERR != ErrorCode.NOERROR)
                         return 0;
 
-                    byte[] data;
-                    data = repFrame.DATA;
-
-                    Array.Reverse(data);
-                    return BitConverter.ToUInt16(data, 0);
+                    Array.Reverse(repFrame.DATA);
+                    return BitConverter.ToUInt16(repFrame.DATA, 0);
                 }
                 else
                 {
@@ -58,14 +55,13 @@ namespace JalteVik
 
         public override FullBareCode ReadBarcode()
         {
-            return ReadBarcode((int)ReadTimeout);
+            return ReadBarcode(ReadTimeout);
         }
         public override FullBareCode ReadBarcode(int Timeout)
         {
             FullBareCode codeReceived;
 
-            byte[] value = null;
-            SynchronousCommandFrame sendCommand = Tools.GetCommand(ClassCode.INVENTORY, CommandCode.Start, value);
+            SynchronousCommandFrame sendCommand = Tools.GetCommand(ClassCode.INVENTORY, CommandCode.Start);
 
             SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
             if (com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, Timeout + 1) == true)

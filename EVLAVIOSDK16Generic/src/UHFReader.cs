@@ -770,10 +770,8 @@ namespace JalteVik
                     Array.Reverse(uint_bytes); //Big endian, comme le getter
                     hopdata = Tools.FuseByteArray(hopdata, uint_bytes);
                 }
-                byte[] payload = hopdata;
-
                 //Create Command
-                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.SetEpcC1G2Frequency, payload);
+                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.SetEpcC1G2Frequency, hopdata);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
                 //Send command with 1000ms time out
@@ -1163,11 +1161,10 @@ namespace JalteVik
             byte[] KillPWord_payload = BitConverter.GetBytes(KillPassword);
             byte[] lenBit_payload = BitConverter.GetBytes((ushort)(EPC.Length*8));
             Array.Reverse(lenBit_payload);
-            byte[] paylaod = new byte[0];
-            paylaod = Tools.FuseByteArray(KillPWord_payload, lenBit_payload);
-            paylaod = Tools.FuseByteArray(paylaod, EPC);
+            byte[] payload = Tools.FuseByteArray(KillPWord_payload, lenBit_payload);
+            payload = Tools.FuseByteArray(payload, EPC);
             //Create Command frame
-            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.KillMemory, paylaod);
+            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.KillMemory, payload);
             SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
             //Send command with 1000ms time out
@@ -1205,12 +1202,11 @@ namespace JalteVik
             byte[] AccesPWord_payload = BitConverter.GetBytes(AccessPassword);
             byte[] lenBit_payload = BitConverter.GetBytes((ushort)(EPC.Length*8));
             Array.Reverse(lenBit_payload);
-            byte[] paylaod = new byte[0];
-            paylaod = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
-            paylaod = Tools.FuseByteArray(paylaod, EPC);
-            paylaod = Tools.FuseByteArray(paylaod, LMA);
+            byte[] payload = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
+            payload = Tools.FuseByteArray(payload, EPC);
+            payload = Tools.FuseByteArray(payload, LMA);
             //Create Command Frame
-            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.LockMemory, paylaod);
+            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.LockMemory, payload);
             SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
             //Send command with 1000ms time out
@@ -1260,18 +1256,17 @@ namespace JalteVik
             byte[] Range_payload = new byte[] { MaskRange };
             byte[] Value_payload = BitConverter.GetBytes(MaskValue);
             Array.Reverse(Value_payload);
-            byte[] paylaod = new byte[0];
-            paylaod = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
-            paylaod = Tools.FuseByteArray(paylaod, EPC);
-            paylaod = Tools.FuseByteArray(paylaod, Action_payload);
-            paylaod = Tools.FuseByteArray(paylaod, Priority_payload);
-            paylaod = Tools.FuseByteArray(paylaod, Bank_payload);
-            paylaod = Tools.FuseByteArray(paylaod, Start_payload);
-            paylaod = Tools.FuseByteArray(paylaod, Range_payload);
-            paylaod = Tools.FuseByteArray(paylaod, Value_payload);
+            byte[] payload = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
+            payload = Tools.FuseByteArray(payload, EPC);
+            payload = Tools.FuseByteArray(payload, Action_payload);
+            payload = Tools.FuseByteArray(payload, Priority_payload);
+            payload = Tools.FuseByteArray(payload, Bank_payload);
+            payload = Tools.FuseByteArray(payload, Start_payload);
+            payload = Tools.FuseByteArray(payload, Range_payload);
+            payload = Tools.FuseByteArray(payload, Value_payload);
 
             //Create Command Frame
-            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.PermaLockMemory, paylaod);
+            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.PermaLockMemory, payload);
             SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
             //Send command with 1000ms time out
@@ -1315,15 +1310,14 @@ namespace JalteVik
             byte[] bank_payload = new byte[] { (byte)Bank };
             byte[] start_payload = BitConverter.GetBytes(StartAddress);
             Array.Reverse(start_payload);
-            byte[] nbWord_palyoad = new byte[] { NumberOfWord };
-            byte[] paylaod = new byte[0];
-            paylaod = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
-            paylaod = Tools.FuseByteArray(paylaod, EPC);
-            paylaod = Tools.FuseByteArray(paylaod, bank_payload);
-            paylaod = Tools.FuseByteArray(paylaod, start_payload);
-            paylaod = Tools.FuseByteArray(paylaod, nbWord_palyoad);
+            byte[] nbWord_payload = new byte[] { NumberOfWord };
+            byte[] payload = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
+            payload = Tools.FuseByteArray(payload, EPC);
+            payload = Tools.FuseByteArray(payload, bank_payload);
+            payload = Tools.FuseByteArray(payload, start_payload);
+            payload = Tools.FuseByteArray(payload, nbWord_payload);
             //Create Command frame
-            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.ReadMemory, paylaod);
+            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.ReadMemory, payload);
             SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
             //Send command with 5000ms time out
@@ -1358,16 +1352,15 @@ namespace JalteVik
             byte[] bank_payload = new byte[] { (byte)Bank };
             byte[] start_payload = BitConverter.GetBytes(StartAddress);
             Array.Reverse(start_payload);
-            byte[] nbWord_palyoad = new byte[] { (byte)(DataToWrite.Length/2) };
-            byte[] paylaod = new byte[0];
-            paylaod = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
-            paylaod = Tools.FuseByteArray(paylaod, EPC);
-            paylaod = Tools.FuseByteArray(paylaod, bank_payload);
-            paylaod = Tools.FuseByteArray(paylaod, start_payload);
-            paylaod = Tools.FuseByteArray(paylaod, nbWord_palyoad);
-            paylaod = Tools.FuseByteArray(paylaod, DataToWrite);
+            byte[] nbWord_payload = new byte[] { (byte)(DataToWrite.Length/2) };
+            byte[] payload = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
+            payload = Tools.FuseByteArray(payload, EPC);
+            payload = Tools.FuseByteArray(payload, bank_payload);
+            payload = Tools.FuseByteArray(payload, start_payload);
+            payload = Tools.FuseByteArray(payload, nbWord_payload);
+            payload = Tools.FuseByteArray(payload, DataToWrite);
             //Create Command Frame
-            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.WriteMemory, paylaod);
+            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.WriteMemory, payload);
             SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
             //Send command with 2000ms time out
@@ -1602,18 +1595,17 @@ namespace JalteVik
                     Range_payload = new byte[] { 0x00 };
                     break;
             }
-            byte[] paylaod = new byte[0];
-            paylaod = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
-            paylaod = Tools.FuseByteArray(paylaod, EPC);
-            paylaod = Tools.FuseByteArray(paylaod, Ubit_payload);
-            paylaod = Tools.FuseByteArray(paylaod, EPC_payload);
-            paylaod = Tools.FuseByteArray(paylaod, NewEPCLen_payload);
-            paylaod = Tools.FuseByteArray(paylaod, TIDHide_payload);
-            paylaod = Tools.FuseByteArray(paylaod, USERHide_payload);
-            paylaod = Tools.FuseByteArray(paylaod, Range_payload);
+            byte[] payload = Tools.FuseByteArray(AccesPWord_payload, lenBit_payload);
+            payload = Tools.FuseByteArray(payload, EPC);
+            payload = Tools.FuseByteArray(payload, Ubit_payload);
+            payload = Tools.FuseByteArray(payload, EPC_payload);
+            payload = Tools.FuseByteArray(payload, NewEPCLen_payload);
+            payload = Tools.FuseByteArray(payload, TIDHide_payload);
+            payload = Tools.FuseByteArray(payload, USERHide_payload);
+            payload = Tools.FuseByteArray(payload, Range_payload);
 
             //Create Command Frame
-            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.EpcUntraceable, paylaod);
+            SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.EpcUntraceable, payload);
             SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
             //Send command with 1000ms time out

@@ -270,7 +270,6 @@ namespace EvlaVioEasyConfig
 
 
                     DateTime startTime = DateTime.Now;
-                    TimeSpan timerFour = DateTime.Now - startTime;
                     bool device_is_initialize = false;
                     while ((DateTime.Now - startTime).TotalSeconds < 20)
                     {

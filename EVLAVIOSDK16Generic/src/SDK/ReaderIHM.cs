@@ -1054,7 +1054,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        if (Enum.IsDefined(typeof(BuzzerModes), (int)x))
+                        if (Enum.IsDefined(typeof(BuzzerModes), x))
                         {
                             buzzerModes.Add((BuzzerModes)x);
                         }
@@ -1090,7 +1090,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        if (Enum.IsDefined(typeof(BuzzerTones), (int)x))
+                        if (Enum.IsDefined(typeof(BuzzerTones), x))
                         {
                             buzzerTones.Add((BuzzerTones)x);
                         }
@@ -1126,7 +1126,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        if (Enum.IsDefined(typeof(VibratorModes), (int)x))
+                        if (Enum.IsDefined(typeof(VibratorModes), x))
                         {
                             buzzerModes.Add((VibratorModes)x);
                         }
@@ -1162,7 +1162,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        if (Enum.IsDefined(typeof(VibratorTones), (int)x))
+                        if (Enum.IsDefined(typeof(VibratorTones), x))
                         {
                             buzzerTones.Add((VibratorTones)x);
                         }
@@ -1198,7 +1198,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        if (Enum.IsDefined(typeof(BarcodeButtonModes), (int)x))
+                        if (Enum.IsDefined(typeof(BarcodeButtonModes), x))
                         {
                             buttonModes.Add((BarcodeButtonModes)x);
                         }
@@ -1234,7 +1234,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        if (Enum.IsDefined(typeof(RFIDButtonModes), (int)x))
+                        if (Enum.IsDefined(typeof(RFIDButtonModes), x))
                         {
                             buttonModes.Add((RFIDButtonModes)x);
                         }
@@ -1270,7 +1270,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2));
-                        if (Enum.IsDefined(typeof(LED1Modes), (int)x))
+                        if (Enum.IsDefined(typeof(LED1Modes), x))
                         {
                             led1Modes.Add((LED1Modes)x);
                         }
@@ -1306,7 +1306,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2));
-                        if (Enum.IsDefined(typeof(LED2Modes), (int)x))
+                        if (Enum.IsDefined(typeof(LED2Modes), x))
                         {
                             led2Modes.Add((LED2Modes)x);
                         }
@@ -1342,7 +1342,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2));
-                        if (Enum.IsDefined(typeof(LED3Modes), (int)x))
+                        if (Enum.IsDefined(typeof(LED3Modes), x))
                         {
                             led3Modes.Add((LED3Modes)x);
                         }
@@ -1439,7 +1439,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2));
-                        if (Enum.IsDefined(typeof(KeyboardEmulatorEndingStrings), (int)x))
+                        if (Enum.IsDefined(typeof(KeyboardEmulatorEndingStrings), x))
                         {
                             kes.Add((KeyboardEmulatorEndingStrings)x);
                         }
@@ -1475,7 +1475,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2));
-                        if (Enum.IsDefined(typeof(KeyboardEmulatorFormats), (int)x))
+                        if (Enum.IsDefined(typeof(KeyboardEmulatorFormats), x))
                         {
                             kes.Add((KeyboardEmulatorFormats)x);
                         }
@@ -1511,7 +1511,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2));
-                        if (Enum.IsDefined(typeof(KeyboardEmulatorReadModes), (int)x))
+                        if (Enum.IsDefined(typeof(KeyboardEmulatorReadModes), x))
                         {
                             kes.Add((KeyboardEmulatorReadModes)x);
                         }
@@ -1547,7 +1547,7 @@ namespace JalteVik
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2));
-                        if (Enum.IsDefined(typeof(KeyboardEmulatorEncodings), (int)x))
+                        if (Enum.IsDefined(typeof(KeyboardEmulatorEncodings), x))
                         {
                             kes.Add((KeyboardEmulatorEncodings)x);
                         }
