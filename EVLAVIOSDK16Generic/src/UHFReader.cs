@@ -750,7 +750,7 @@ namespace JalteVik
                         {
                             byte[] tmp = new byte[] { resFrame.DATA[i], resFrame.DATA[i + 1], resFrame.DATA[i + 2], resFrame.DATA[i + 3] };
                             Array.Reverse(tmp); //Reverse for little indian because it's a uint
-                            table[i / 4] = BitConverter.ToUInt32(tmp, 0);
+                            table[i / sizeof(uint)] = BitConverter.ToUInt32(tmp, 0);
                         }
 
                         return table;
@@ -800,7 +800,7 @@ namespace JalteVik
                 {
                     //Get string from bytes
                     string parameterStr = Encoding.Default.GetString(resFrame.DATA);
-                    List<EpcC1G2InventoryParameter> retank = new List<EpcC1G2InventoryParameter>();
+                    List<EpcC1G2InventoryParameter> available = new List<EpcC1G2InventoryParameter>();
                     string[] strPara = parameterStr.Split(';');
 
                     //Extract every int value for create enum chain
@@ -813,7 +813,7 @@ namespace JalteVik
                         int value = Int32.Parse(current.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
                         if (Enum.IsDefined(typeof(EpcC1G2InventoryParameter), value))
                         {
-                            retank.Add((EpcC1G2InventoryParameter)value);
+                            available.Add((EpcC1G2InventoryParameter)value);
                         }
                         else
                         {
@@ -821,7 +821,7 @@ namespace JalteVik
                         }
                     }
                     //Returns the structure thus created
-                    return retank.ToArray();
+                    return available.ToArray();
                 }
             }
             else
@@ -846,7 +846,7 @@ namespace JalteVik
                 {
                     //Get string from bytes
                     string parameterStr = Encoding.Default.GetString(resFrame.DATA);
-                    List<EpcC1G2Antenna> retank = new List<EpcC1G2Antenna>();
+                    List<EpcC1G2Antenna> available = new List<EpcC1G2Antenna>();
                     string[] strPara = parameterStr.Split(';');
 
                     //Extract every int value for create enum chain
@@ -859,7 +859,7 @@ namespace JalteVik
                         int value = Int32.Parse(current.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
                         if (Enum.IsDefined(typeof(EpcC1G2Antenna), value))
                         {
-                            retank.Add((EpcC1G2Antenna)value);
+                            available.Add((EpcC1G2Antenna)value);
                         }
                         else
                         {
@@ -867,7 +867,7 @@ namespace JalteVik
                         }
                     }
                     //Returns the structure thus created
-                    return retank.ToArray();
+                    return available.ToArray();
                 }
             }
             else
@@ -892,7 +892,7 @@ namespace JalteVik
                 {
                     //Get string from bytes
                     string parameterStr = Encoding.Default.GetString(resFrame.DATA);
-                    List<EpcC1G2Modulation> retank = new List<EpcC1G2Modulation>();
+                    List<EpcC1G2Modulation> available = new List<EpcC1G2Modulation>();
                     string[] strPara = parameterStr.Split(';');
 
                     //Extract every int value for create enum chain
@@ -911,152 +911,152 @@ namespace JalteVik
                                 modulation.Frequency = EpcC1G2LinkFrequency._500;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM0;
                                 modulation.Ration = EpcC1G2DiviseRation._8;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 2:
                                 modulation.Frequency = EpcC1G2LinkFrequency._640;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM0;
                                 modulation.Ration = EpcC1G2DiviseRation._8;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 3:
                                 modulation.Frequency = EpcC1G2LinkFrequency._256;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM0;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 4:
                                 modulation.Frequency = EpcC1G2LinkFrequency._320;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM0;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 5:
                                 modulation.Frequency = EpcC1G2LinkFrequency._400;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM0;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 6:
                                 modulation.Frequency = EpcC1G2LinkFrequency._160;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM0;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 7:
                                 modulation.Frequency = EpcC1G2LinkFrequency._500;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM1;
                                 modulation.Ration = EpcC1G2DiviseRation._8;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 8:
                                 modulation.Frequency = EpcC1G2LinkFrequency._640;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM1;
                                 modulation.Ration = EpcC1G2DiviseRation._8;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 9:
                                 modulation.Frequency = EpcC1G2LinkFrequency._256;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM1;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 10:
                                 modulation.Frequency = EpcC1G2LinkFrequency._320;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM1;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 11:
                                 modulation.Frequency = EpcC1G2LinkFrequency._400;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM1;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 12:
                                 modulation.Frequency = EpcC1G2LinkFrequency._160;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.FM1;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 13:
                                 modulation.Frequency = EpcC1G2LinkFrequency._500;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M2;
                                 modulation.Ration = EpcC1G2DiviseRation._8;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 14:
                                 modulation.Frequency = EpcC1G2LinkFrequency._640;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M2;
                                 modulation.Ration = EpcC1G2DiviseRation._8;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 15:
                                 modulation.Frequency = EpcC1G2LinkFrequency._256;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M2;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 16:
                                 modulation.Frequency = EpcC1G2LinkFrequency._320;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M2;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 17:
                                 modulation.Frequency = EpcC1G2LinkFrequency._400;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M2;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 18:
                                 modulation.Frequency = EpcC1G2LinkFrequency._160;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M2;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 19:
                                 modulation.Frequency = EpcC1G2LinkFrequency._500;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M4;
                                 modulation.Ration = EpcC1G2DiviseRation._8;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 20:
                                 modulation.Frequency = EpcC1G2LinkFrequency._640;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M4;
                                 modulation.Ration = EpcC1G2DiviseRation._8;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 21:
                                 modulation.Frequency = EpcC1G2LinkFrequency._256;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M4;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 22:
                                 modulation.Frequency = EpcC1G2LinkFrequency._320;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M4;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 23:
                                 modulation.Frequency = EpcC1G2LinkFrequency._400;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M4;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             case 24:
                                 modulation.Frequency = EpcC1G2LinkFrequency._160;
                                 modulation.LinkModulation = EpcC1G2DownLinkModulation.M4;
                                 modulation.Ration = EpcC1G2DiviseRation._43;
-                                retank.Add(modulation);
+                                available.Add(modulation);
                                 break;
                             default:
                                 throw new NotImplementedException("This GetAvailableModulation isn't implemented, code data: " + value);
                         }
                     }
                     //Returns the structure thus created
-                    return retank.ToArray();
+                    return available.ToArray();
 
                 }
             }
@@ -1082,7 +1082,7 @@ namespace JalteVik
                 {
                     //Get string from bytes
                     string parameterStr = Encoding.Default.GetString(resFrame.DATA);
-                    List<EpcC1G2QValue> retank = new List<EpcC1G2QValue>();
+                    List<EpcC1G2QValue> available = new List<EpcC1G2QValue>();
                     string[] strPara = parameterStr.Split(';');
                     //Extract every int value for create enum chain
                     foreach (string current in strPara)
@@ -1094,7 +1094,7 @@ namespace JalteVik
                         int value = Int32.Parse(current.Substring(0, 2), System.Globalization.NumberStyles.Integer);
                         if (Enum.IsDefined(typeof(EpcC1G2QValue), value))
                         {
-                            retank.Add((EpcC1G2QValue)value);
+                            available.Add((EpcC1G2QValue)value);
                         }
                         else
                         {
@@ -1102,7 +1102,7 @@ namespace JalteVik
                         }
                     }
                     //Returns the structure thus created
-                    return retank.ToArray();
+                    return available.ToArray();
                 }
             }
             else

@@ -353,8 +353,8 @@ namespace EvlaVioEasyConfig
 
         private void initData()
         {
-            int phantom_id= getFirmwareNumber();
-            if (phantom_id >= 20)
+            int firmware_number = getFirmwareNumber();
+            if (firmware_number >= 20)
             {
 
                 getAvailableRFIDButtonMode();
@@ -379,7 +379,7 @@ namespace EvlaVioEasyConfig
                 getCurrentKeyboardEmulatorEncodings();
             }
 
-            if(phantom_id >= 32)
+            if(firmware_number >= 32)
             {
                 getCurrentKeyboardEmulatorReverseCapsMode();
             }
@@ -634,10 +634,10 @@ namespace EvlaVioEasyConfig
             try
             {
                 selSysNum.Items.Clear();
-                KeyboardEmulatorEncodings[] endingString = device.ReaderIHM.GetAvailableKeyboardEmulatorEncodings();
-                if (endingString != null)
+                KeyboardEmulatorEncodings[] encodings = device.ReaderIHM.GetAvailableKeyboardEmulatorEncodings();
+                if (encodings != null)
                 {
-                    foreach (KeyboardEmulatorEncodings str in endingString)
+                    foreach (KeyboardEmulatorEncodings str in encodings)
                     {
                         selSysNum.Items.Add(str);
                     }

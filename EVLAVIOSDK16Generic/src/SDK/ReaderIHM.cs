@@ -1119,16 +1119,16 @@ namespace JalteVik
                     return null;
                 }
                 string datasIhm = System.Text.Encoding.Default.GetString(srpCmdFrm.DATA);
-                List<VibratorModes> buzzerModes = new List<VibratorModes>();
-                string[] buzzerMode = datasIhm.Split(';');
-                foreach (string s in buzzerMode)
+                List<VibratorModes> vibratorModes = new List<VibratorModes>();
+                string[] vibratorMode = datasIhm.Split(';');
+                foreach (string s in vibratorMode)
                 {
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
                         if (Enum.IsDefined(typeof(VibratorModes), x))
                         {
-                            buzzerModes.Add((VibratorModes)x);
+                            vibratorModes.Add((VibratorModes)x);
                         }
                         else
                         {
@@ -1136,7 +1136,7 @@ namespace JalteVik
                         }
                     }
                 }
-                return buzzerModes.ToArray();
+                return vibratorModes.ToArray();
             }
             else
             {
@@ -1155,16 +1155,16 @@ namespace JalteVik
                     return null;
                 }
                 string datasIhm = System.Text.Encoding.Default.GetString(srpCmdFrm.DATA);
-                List<VibratorTones> buzzerTones = new List<VibratorTones>();
-                string[] buzzerTone = datasIhm.Split(';');
-                foreach (string s in buzzerTone)
+                List<VibratorTones> vibratorTones = new List<VibratorTones>();
+                string[] vibratorTone = datasIhm.Split(';');
+                foreach (string s in vibratorTone)
                 {
                     if (!s.Equals(""))
                     {
                         int x = int.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
                         if (Enum.IsDefined(typeof(VibratorTones), x))
                         {
-                            buzzerTones.Add((VibratorTones)x);
+                            vibratorTones.Add((VibratorTones)x);
                         }
                         else
                         {
@@ -1172,7 +1172,7 @@ namespace JalteVik
                         }
                     }
                 }
-                return buzzerTones.ToArray();
+                return vibratorTones.ToArray();
             }
             else
             {
@@ -1372,17 +1372,17 @@ namespace JalteVik
                     return null;
                 }
                 string datas = "01CLASS1;02CLASS2;03CLASS3;";
-                List<byte> garage = new List<byte>();
+                List<byte> classIds = new List<byte>();
                 string[] classes = datas.Split(';');
                 foreach (string s in classes)
                 {
                     if (!s.Equals(""))
                     {
                         int x = Int32.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        garage.Add(Convert.ToByte(x));
+                        classIds.Add(Convert.ToByte(x));
                     }
                 }
-                return garage.ToArray();
+                return classIds.ToArray();
             }
             else
             {
@@ -1403,17 +1403,17 @@ namespace JalteVik
                     return null;
                 }
                 string datas = "01GETALL;02GETTWO;03SETALL;04GETNONE;05ORDER;";
-                List<byte> garages = new List<byte>();
+                List<byte> commandIds = new List<byte>();
                 string[] commands = datas.Split(';');
                 foreach (string s in commands)
                 {
                     if (!s.Equals(""))
                     {
                         int x = Int32.Parse(s.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        garages.Add(Convert.ToByte(x));
+                        commandIds.Add(Convert.ToByte(x));
                     }
                 }
-                return garages.ToArray();
+                return commandIds.ToArray();
             }
             else
             {

@@ -152,7 +152,7 @@ namespace JalteVik
 
             SynchronousCommandFrame scf = new SynchronousCommandFrame
             {
-                SOF = 0x01,
+                SOF = (byte)FrameType.SYN,
                 CCL = classgroup,
                 CCO = command,
                 LEN = (ushort)data.Length,
