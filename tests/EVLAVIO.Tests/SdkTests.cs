@@ -9,14 +9,14 @@ using Xunit;
 
 namespace EVLAVIO.Tests
 {
-    // Une courte vérification par tâche du SDK (L1-L11), contre le lecteur de remplacement
-    public class SdkJobTests : IClassFixture<ReaderStub>, IDisposable
+    // Une courte vérification par usage du SDK, contre le lecteur de remplacement
+    public class SdkTests : IClassFixture<ReaderStub>, IDisposable
     {
         readonly ReaderStub reader;
         readonly EVLAVIO_Device device = new EVLAVIO_Device();
         static readonly byte[] TagA = Hex("E2801160600002040000A1B1"), TagB = Hex("E2801160600002040000A1B2"), TagC = Hex("3005FB63AC1F3681EC880468");
 
-        public SdkJobTests(ReaderStub reader)
+        public SdkTests(ReaderStub reader)
         {
             this.reader = reader;
             Assert.True(device.init(ComType.USB_SERIAL, reader.Port));
@@ -40,7 +40,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L1_OpensTheReaderOnlyOnItsSerialPort()
+        public void OpensTheReaderOnlyOnItsSerialPort()
         {
             EVLAVIO_Device other = new EVLAVIO_Device();
             Assert.False(other.init(ComType.TCP, reader.Port));
@@ -52,7 +52,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L2_ReadsTheReaderIdentity()
+        public void ReadsTheReaderIdentity()
         {
             Assert.Equal("EVLAVIO", device.Name);
             Assert.Equal("EVL-U2D-16", device.PN);
@@ -62,7 +62,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L3_ReadsBarcodesSynchronouslyAndAsynchronously()
+        public void ReadsBarcodesSynchronouslyAndAsynchronously()
         {
             device.Scanner.ReadTimeout = 2500;
             Assert.Equal(2500, device.Scanner.ReadTimeout);
@@ -86,7 +86,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L4_SetsAndReadsBackTheRadioSettings()
+        public void SetsAndReadsBackTheRadioSettings()
         {
             AC_UHFReader uhf = device.UHFReader;
             uhf.Antenna = EpcC1G2Antenna.PortBRight;
@@ -120,7 +120,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L5_ReadsWritesAndLocksTagMemory()
+        public void ReadsWritesAndLocksTagMemory()
         {
             AC_UHFReader uhf = device.UHFReader;
             byte[] value = null;
@@ -150,7 +150,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L6_InventoriesTagsOnceContinuouslyAndOnTrigger()
+        public void InventoriesTagsOnceContinuouslyAndOnTrigger()
         {
             AC_UHFReader uhf = device.UHFReader;
             EpcC1G2InventoryResult[] tags = uhf.SingleInventory();
@@ -185,7 +185,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L7_DrivesInputsOutputsLedsAndButtons()
+        public void DrivesInputsOutputsLedsAndButtons()
         {
             Assert.False(new ReaderIHM().Init(new SilentCom())); // entrées et sorties sans réponse : ni boutons ni LED
             AC_ReaderIHM ihm = device.ReaderIHM;
@@ -216,7 +216,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L8_SetsBuzzerVibratorLedAndButtonModes()
+        public void SetsBuzzerVibratorLedAndButtonModes()
         {
             AC_ReaderIHM ihm = device.ReaderIHM;
             ihm.BuzzerMode = BuzzerModes.CONSTANTLY_ON;
@@ -246,7 +246,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L9_SetsKeyboardEmulatorSettings()
+        public void SetsKeyboardEmulatorSettings()
         {
             AC_ReaderIHM ihm = device.ReaderIHM;
             ihm.KeyboardEmulatorPrefixRFID = "[R";
@@ -280,7 +280,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L10_SavesAndRestoresFactorySettings()
+        public void SavesAndRestoresFactorySettings()
         {
             AC_ReaderIHM ihm = device.ReaderIHM;
             ihm.KeyboardEmulatorPrefix2D = "saved";
@@ -304,7 +304,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void L11_ReportsEachCommandSent()
+        public void ReportsEachCommandSent()
         {
             SynchronousCommandFrame? sent = null;
             device.Com.SynchronousCommandEventSent += f => sent = f;

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace EVLAVIO.Tests
 {
-    // Une courte vérification par tâche de l'écran (P1-P17) : Form1 comme Main la crée, sous Xvfb, contre le lecteur de remplacement
-    public class FormJobTests
+    // Une courte vérification par usage de l'écran : Form1 comme Main la crée, sous Xvfb, contre le lecteur de remplacement
+    public class FormTests
     {
         const string Port = "/dev/ttyACM6";
 
@@ -20,7 +20,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P1_OpensInFrenchWithPlaceholders()
+        public void OpensInFrenchWithPlaceholders()
         {
             using (FormRunner ui = new FormRunner())
             {
@@ -35,7 +35,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P2_ShowsTheReaderAndLoadsEverySetting()
+        public void ShowsTheReaderAndLoadsEverySetting()
         {
             string settings = Path.GetTempFileName();
             File.WriteAllLines(settings, new[] { "GetKeyboardEmulatorPrefixRfid=5B52", "GetEpcC1G2RFPower=14", "See=07D0", "GetRFIDButtonMode=01", "GetKeyboardEmulatorEndingString=02",
@@ -61,7 +61,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P3_ConnectsWhenPluggedAndResetsWhenUnplugged()
+        public void ConnectsWhenPluggedAndResetsWhenUnplugged()
         {
             using (FormRunner ui = new FormRunner())
             {
@@ -73,7 +73,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P4_BootLoaderIsNotOpenedAndTwoReadersAreRefused()
+        public void BootLoaderIsNotOpenedAndTwoReadersAreRefused()
         {
             using (Plug("--boot"))
             using (FormRunner ui = new FormRunner())
@@ -103,7 +103,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P5_P8_P9_P11_P13_ComboSettingsReachTheReader()
+        public void ComboSettingsReachTheReader()
         {
             using (Plug())
             using (FormRunner ui = new FormRunner())
@@ -123,7 +123,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P6_PowerIsSetAndARefusedValueGoesBackTo27()
+        public void PowerIsSetAndARefusedValueGoesBackTo27()
         {
             using (Plug())
             using (FormRunner ui = new FormRunner())
@@ -139,7 +139,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P7_PrefixesAndSuffixesReachTheReader()
+        public void PrefixesAndSuffixesReachTheReader()
         {
             using (Plug())
             using (FormRunner ui = new FormRunner())
@@ -157,7 +157,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P10_TimeoutIsSetAndARefusedValueGoesBackTo3000()
+        public void TimeoutIsSetAndARefusedValueGoesBackTo3000()
         {
             using (Plug())
             using (FormRunner ui = new FormRunner())
@@ -178,7 +178,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P12_ReadModeAndPartialEpcWithItsLimit()
+        public void ReadModeAndPartialEpcWithItsLimit()
         {
             using (Plug())
             using (FormRunner ui = new FormRunner())
@@ -202,7 +202,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P14_ReverseCapsLockOnlyFromFirmware32()
+        public void ReverseCapsLockOnlyFromFirmware32()
         {
             using (Plug())
             using (FormRunner ui = new FormRunner())
@@ -218,7 +218,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P15_P16_SavesAndRestoresFactorySettings()
+        public void SavesAndRestoresFactorySettings()
         {
             using (ReaderStub reader = Plug())
             using (FormRunner ui = new FormRunner())
@@ -235,7 +235,7 @@ namespace EVLAVIO.Tests
         }
 
         [Fact]
-        public void P17_SwitchesLanguage()
+        public void SwitchesLanguage()
         {
             using (Plug())
             using (FormRunner ui = new FormRunner())
