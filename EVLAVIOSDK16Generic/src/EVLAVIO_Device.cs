@@ -33,9 +33,9 @@ namespace JalteVik
                         }
 
                         //reader 2D
-                        Scanner2D scaner = new Scanner2D();
-                        if (scaner.Init(com) == true)
-                            Scanner = scaner;
+                        Scanner2D scanner = new Scanner2D();
+                        if (scanner.Init(com) == true)
+                            Scanner = scanner;
                         else
                             return false;
 
