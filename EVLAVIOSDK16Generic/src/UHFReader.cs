@@ -470,8 +470,8 @@ namespace JalteVik
             get
             {
                 //Create Command
-                byte[] focus = new byte[] { 0x01 };
-                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.GetEpcC1G2Misc, focus);
+                byte[] data = new byte[] { 0x01 };
+                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.GetEpcC1G2Misc, data);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
                 //Send command with 1000ms time out
@@ -499,17 +499,17 @@ namespace JalteVik
             set
             {
                 //set the byte array of the command
-                byte[] focus = new byte[2];
-                focus[0] = 0x01;
+                byte[] data = new byte[2];
+                data[0] = 0x01;
                 if (value)
                 {
-                    focus[1] = 0x01;
+                    data[1] = 0x01;
                 }
                 else
                 {
-                    focus[1] = 0x00;
+                    data[1] = 0x00;
                 }
-                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.SetEpcC1G2Misc, focus);
+                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.SetEpcC1G2Misc, data);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
                 //Send command with 1000ms time out
@@ -529,8 +529,8 @@ namespace JalteVik
             get
             {
                 //Create Command
-                byte[] focus = new byte[] { 0x02 };
-                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.GetEpcC1G2Misc, focus);
+                byte[] data = new byte[] { 0x02 };
+                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.GetEpcC1G2Misc, data);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
                 //Send command with 1000ms time out
@@ -558,17 +558,17 @@ namespace JalteVik
             set
             {
                 //Create Command
-                byte[] focus = new byte[2];
-                focus[0] = 0x02;
+                byte[] data = new byte[2];
+                data[0] = 0x02;
                 if (value)
                 {
-                    focus[1] = 0x01;
+                    data[1] = 0x01;
                 }
                 else
                 {
-                    focus[1] = 0x00;
+                    data[1] = 0x00;
                 }
-                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.SetEpcC1G2Misc, focus);
+                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.SetEpcC1G2Misc, data);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
                 //Send command with 1000ms time out
@@ -588,8 +588,8 @@ namespace JalteVik
             get
             {
                 //Create Command
-                byte[] focus = new byte[] { 0x03 };
-                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.GetEpcC1G2Misc, focus);
+                byte[] data = new byte[] { 0x03 };
+                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.GetEpcC1G2Misc, data);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
                 //Send command with 1000ms time out
@@ -613,10 +613,10 @@ namespace JalteVik
             set
             {
                 //Create Command
-                byte[] focus = new byte[] {0x03};
+                byte[] data = new byte[] {0x03};
                 byte[] dat = BitConverter.GetBytes(value);
                 Array.Reverse(dat); //Little indian
-                byte[] complete = Tools.FuseByteArray(focus, dat);
+                byte[] complete = Tools.FuseByteArray(data, dat);
                 SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.SetEpcC1G2Misc, complete);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
@@ -637,8 +637,8 @@ namespace JalteVik
             get
             {
                 //Create Command
-                byte[] focus = new byte[] { 0x04 };
-                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.GetEpcC1G2Misc, focus);
+                byte[] data = new byte[] { 0x04 };
+                SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.GetEpcC1G2Misc, data);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
                 //Send command with 1000ms time out
@@ -662,10 +662,10 @@ namespace JalteVik
             set
             {
                 //Create Command
-                byte[] focus = new byte[] { 0x04 };
+                byte[] data = new byte[] { 0x04 };
                 byte[] dat = BitConverter.GetBytes(value);
                 Array.Reverse(dat); //Little indian
-                byte[] complete = Tools.FuseByteArray(focus, dat);
+                byte[] complete = Tools.FuseByteArray(data, dat);
                 SynchronousCommandFrame cmdFrame = Tools.GetCommand(ClassCode.UHF, CommandCode.SetEpcC1G2Misc, complete);
                 SynchronousResponseFrame resFrame = new SynchronousResponseFrame();
 
