@@ -76,7 +76,7 @@ namespace JalteVik
             {
                 
                 //prepaire le message d'envoie
-                SynchronousCommandFrame sendCommand = Tools.GetCommand(ClassCode.SYSTEM, CommandCode.See, null);
+                SynchronousCommandFrame sendCommand = Tools.GetCommand(ClassCode.SYSTEM, CommandCode.Get, null);
 
                 //envoie du message
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();

@@ -21,7 +21,7 @@ namespace JalteVik
         {
             get
             {
-                SynchronousCommandFrame sendCommand = Tools.GetCommand(ClassCode.INVENTORY, CommandCode.See, null);
+                SynchronousCommandFrame sendCommand = Tools.GetCommand(ClassCode.INVENTORY, CommandCode.Get, null);
 
                 SynchronousResponseFrame repFrame = new SynchronousResponseFrame();
                 if (com.SendSynchronousCommandAnWaitReply(sendCommand, ref repFrame, 2000) == true)

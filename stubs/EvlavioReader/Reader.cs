@@ -85,7 +85,7 @@ namespace EvlavioReader
         static Func<byte[], bool> Text = v => v.Length <= 32;
         static readonly Dictionary<string, Setting> table = new Dictionary<string, Setting>
         {
-            { "See", new Setting { Factory = new byte[] { 0x0B, 0xB8 }, Valid = v => v.Length == 2 && (v[0] << 8 | v[1]) >= 500 && (v[0] << 8 | v[1]) <= 10000 } },
+            { "Get", new Setting { Factory = new byte[] { 0x0B, 0xB8 }, Valid = v => v.Length == 2 && (v[0] << 8 | v[1]) >= 500 && (v[0] << 8 | v[1]) <= 10000 } },
             { "GetEpcC1G2Antenna", new Setting { Factory = new byte[] { 1 }, Valid = OneOf(typeof(EpcC1G2Antenna)) } },
             { "GetEpcC1G2QValue", new Setting { Factory = new byte[] { 4 }, Valid = OneOf(typeof(EpcC1G2QValue)) } },
             { "GetEpcC1G2Modulation", new Setting { Factory = new byte[] { 1 }, Valid = Range(1, 24) } },
@@ -172,13 +172,13 @@ namespace EvlavioReader
             lock (this)
             {
                 if (cls == ClassCode.SYSTEM && cmd == CommandCode.DoNothing) Respond(ErrorCode.NOERROR);
-                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.See) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(Name));
+                else if (cls == ClassCode.SYSTEM && cmd == CommandCode.Get) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(Name));
                 else if (cls == ClassCode.SYSTEM && cmd == CommandCode.PARTNO) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(PN));
                 else if (cls == ClassCode.SYSTEM && cmd == CommandCode.SerialNB) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(SN));
                 else if (cls == ClassCode.SYSTEM && cmd == CommandCode.Version) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(Version));
                 else if (cls == ClassCode.BlueTooth && cmd == CommandCode.Version) Respond(ErrorCode.NOERROR, Encoding.ASCII.GetBytes(BluetoothVersion));
-                else if (cls == ClassCode.INVENTORY && cmd == CommandCode.See) Respond(ErrorCode.NOERROR, Settings["See"]);
-                else if (cls == ClassCode.INVENTORY && cmd == CommandCode.Set) SetSetting("See", data);
+                else if (cls == ClassCode.INVENTORY && cmd == CommandCode.Get) Respond(ErrorCode.NOERROR, Settings["Get"]);
+                else if (cls == ClassCode.INVENTORY && cmd == CommandCode.Set) SetSetting("Get", data);
                 else if (cls == ClassCode.INVENTORY && cmd == CommandCode.Start) StartBarcodeRead();
                 else if (cls == ClassCode.UHF) HandleUHF(cmd, data);
                 else if (cls == ClassCode.IHM) HandleIHM(cmd, data);
@@ -442,7 +442,7 @@ namespace EvlavioReader
         // Lecture 2D : répond au code-barres présenté, ou "non trouvé" à la fin du temps de lecture
         void StartBarcodeRead()
         {
-            int timeout = Settings["See"][0] << 8 | Settings["See"][1];
+            int timeout = Settings["Get"][0] << 8 | Settings["Get"][1];
             if (pendingBarcode != null)
                 pendingBarcode.Dispose();
             pendingBarcode = new Timer(o =>

@@ -38,7 +38,7 @@ namespace EVLAVIO.Tests
         public void ShowsTheReaderAndLoadsEverySetting()
         {
             string settings = Path.GetTempFileName();
-            File.WriteAllLines(settings, new[] { "GetKeyboardEmulatorPrefixRfid=5B52", "GetEpcC1G2RFPower=14", "See=07D0", "GetRFIDButtonMode=01", "GetKeyboardEmulatorEndingString=02",
+            File.WriteAllLines(settings, new[] { "GetKeyboardEmulatorPrefixRfid=5B52", "GetEpcC1G2RFPower=14", "Get=07D0", "GetRFIDButtonMode=01", "GetKeyboardEmulatorEndingString=02",
                 "GetBarcodeButtonMode=03", "GetKeyboardEmulatorFormat=01", "GetKeyboardEmulatorReadMode=01", "GetKeyboardEmulatorPartialEPCStart=04", "GetKeyboardEmulatorEncoding=01", "GetKeyboardEmulatorReverseCapsLock=01" });
             using (new ReaderStub(Port, "FORM0001", "", settings))
             using (FormRunner ui = new FormRunner())

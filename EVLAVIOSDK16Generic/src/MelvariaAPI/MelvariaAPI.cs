@@ -56,7 +56,7 @@ namespace MelvariaAPI
     {
         // SYSTEM, BlueTooth, INVENTORY
         DoNothing = 0x00,
-        See = 0x01,
+        Get = 0x01,
         Set = 0x02,
         Start = 0x03,
         PARTNO = 0x04,
