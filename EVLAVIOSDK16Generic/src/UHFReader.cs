@@ -1239,7 +1239,7 @@ namespace JalteVik
         /// <param name="Bank">Bank to permalock</param>
         /// <param name="AccessPassword"></param>
         /// <param name="MaskStartAddess">Begin to apply permalock</param>
-        /// <param name="MaskRange">size to alock</param>
+        /// <param name="MaskRange">size to lock</param>
         /// <param name="MaskValue">What is to apply</param>
         /// <returns></returns>
         public override ResponseError PermalockMemory(byte[] EPC, byte readlock, EpcC1G2Bank Bank, uint AccessPassword, ushort MaskStartAddess, byte MaskRange, ushort MaskValue)

@@ -1360,7 +1360,7 @@ namespace JalteVik
             }
         }
 
-        // Permet de récuperer les classans disponibles 
+        // Permet de récuperer les classes disponibles 
         public override byte[] GetAvailableClasses()
         {
             SynchronousCommandFrame scrCmdFrm = Tools.GetCommand(ClassCode.IHM, CommandCode.GetAvailableClasses);
