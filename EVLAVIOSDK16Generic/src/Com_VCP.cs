@@ -20,6 +20,7 @@ namespace JalteVik
 
         private LastSyncReponse lastSyncReponse;
         private bool currentlyWaitingAnswer;
+        private readonly object sendLock = new object();
         private USBListenner usbListenner;
 
         #endregion
@@ -99,6 +100,11 @@ namespace JalteVik
                     serialPort.Close();
                     serialPort.Dispose();
                 }
+            if (usbListenner != null && usbListenner.watchingObject != null)
+            {
+                usbListenner.watchingObject.EventArrived -= USBDisconnected;
+                usbListenner.watchingObject.Stop();
+            }
         }
 
         public void USBDisconnected(object sender, EventArgs e)
@@ -222,26 +228,27 @@ namespace JalteVik
         /// <returns>true if an answer come, false otherwise</returns>
         public override bool SendSynchronousCommandAnWaitReply(SynchronousCommandFrame CommandFram, ref SynchronousResponseFrame ResponseFrame, int Timeout)
         {
-            while (currentlyWaitingAnswer == true) ;
-
-            currentlyWaitingAnswer = true;
-
-            SendSynchronousCommand(CommandFram);
-
-            DateTime start = DateTime.Now;
-            TimeSpan timeOut = new TimeSpan(0, 0, 0, 0, Timeout);
-
-            while (DateTime.Now - start < timeOut)
+            lock (sendLock)
             {
-                if (lastSyncReponse.isValid)
+                currentlyWaitingAnswer = true;
+
+                SendSynchronousCommand(CommandFram);
+
+                DateTime start = DateTime.Now;
+                TimeSpan timeOut = new TimeSpan(0, 0, 0, 0, Timeout);
+
+                while (DateTime.Now - start < timeOut)
                 {
-                    ResponseFrame = lastSyncReponse.repFrame;
-                    currentlyWaitingAnswer = false;
-                    return true;
+                    if (lastSyncReponse.isValid)
+                    {
+                        ResponseFrame = lastSyncReponse.repFrame;
+                        currentlyWaitingAnswer = false;
+                        return true;
+                    }
                 }
+                currentlyWaitingAnswer = false;
+                return false;
             }
-            currentlyWaitingAnswer = false;
-            return false;
         }
     }
 }

@@ -37,21 +37,30 @@ namespace JalteVik
                         if (scanner.Init(com) == true)
                             Scanner = scanner;
                         else
+                        {
+                            com.close();
                             return false;
+                        }
 
                         //reader UHF
                         AC_UHFReader uhfReader = new UHFReader();
                         if (uhfReader.Init(com) == true)
                             this.UHFReader = uhfReader;
                         else
+                        {
+                            com.close();
                             return false;
+                        }
 
                         //reader to get LED and BEEP
                         var ihm = new ReaderIHM();
                         if (ihm.Init(com) == true)
                             this.ReaderIHM = ihm;
                         else
+                        {
+                            com.close();
                             return false;
+                        }
                     }
                     else
                         return false;

@@ -288,8 +288,8 @@ namespace JalteVik
                         case 1000://timeout
                     Console.WriteLine("BaseFrame : Timeout");
                     SentBadFrameReceived(repFrame);
-                    state = 0;
-                    return false;
+                    state = 0;//l'octet reçu après le timeout commence une nouvelle trame
+                    continue;
                 }
             }
         }

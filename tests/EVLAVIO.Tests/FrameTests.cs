@@ -3,6 +3,7 @@ using MelvariaAPI;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -62,6 +63,13 @@ namespace EVLAVIO.Tests
             Assert.Equal((byte)AsynchronousEventInformation.UPDATE_GPIO, valid[1].ERR);
             Assert.Equal(0x03, valid[2].ERR);
             Assert.Empty(valid[2].DATA);
+
+            // une trame interrompue au-delà du délai entre octets : la trame suivante est lue
+            Feed(Response(0x01, 0x00, 0x07).Take(3).ToArray());
+            Thread.Sleep(1100);
+            Feed(Response(0x01, 0x00, 0x08));
+            Assert.Equal(4, invalid.Count);
+            Assert.Equal(new byte[] { 0x08 }, valid[3].DATA);
         }
     }
 }

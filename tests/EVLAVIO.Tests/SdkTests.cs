@@ -58,6 +58,17 @@ namespace EVLAVIO.Tests
             Assert.Equal("EVL-U2D-16", device.PN);
             Assert.Equal("TEST0001", device.SN);
             Assert.Equal("V1.32", device.Version);
+
+            // plusieurs fils à la fois : chacun reçoit la réponse à sa commande
+            string[] serials = new string[900];
+            Thread[] others = Enumerable.Range(0, 3).Select(t => new Thread(() => { for (int i = t; i < serials.Length; i += 3) serials[i] = device.SN; })).ToArray();
+            foreach (Thread other in others)
+                other.Start();
+            for (int i = 0; i < 300; i++)
+                Assert.Equal("EVLAVIO", device.Name);
+            foreach (Thread other in others)
+                other.Join();
+            Assert.All(serials, sn => Assert.Equal("TEST0001", sn));
             Assert.Equal("BT V2.10", device.BluetoothFirmVersion);
         }
 
@@ -187,7 +198,10 @@ namespace EVLAVIO.Tests
         [Fact]
         public void DrivesInputsOutputsLedsAndButtons()
         {
-            Assert.False(new ReaderIHM().Init(new SilentCom())); // entrées et sorties sans réponse : ni boutons ni LED
+            ReaderIHM silent = new ReaderIHM();
+            Assert.False(silent.Init(new SilentCom())); // entrées et sorties sans réponse : ni boutons ni LED
+            silent.AsyncronousFrameReceivedMethode(new AsynchronousFrame { AEI = AsynchronousEventInformation.UPDATE_GPIO, DATA = new byte[] { 1, 1 } });
+            Assert.False(silent.LinkButtonEvent(1, b => { }));
             AC_ReaderIHM ihm = device.ReaderIHM;
             Assert.Equal(new byte[] { 1, 2 }, ihm.Inputs.Select(io => io.Id));
             Assert.Equal(new[] { "LED1", "LED2", "LED3" }, ihm.Leds.Select(l => l.Name));

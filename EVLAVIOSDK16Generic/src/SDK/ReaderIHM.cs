@@ -10,7 +10,7 @@ namespace JalteVik
     {
         private AC_Com com;
         
-        private Button[] m_Buttons;
+        private Button[] m_Buttons = new Button[0];
         private Led[] m_Leds;
 
 #pragma warning disable 1591
