@@ -185,10 +185,15 @@ namespace EvlaVioEasyConfig
                             RegistryKey rk5 = rk4.OpenSubKey(s2);
                             RegistryKey rk6 = rk5.OpenSubKey("Device Parameters");
                             comports.Add((string)rk6.GetValue("PortName"));
+                            rk6.Close();
+                            rk5.Close();
                         }
+                        rk4.Close();
                     }
                 }
+                rk3.Close();
             }
+            rk2.Close();
             return comports;
         }
 
@@ -300,7 +305,8 @@ namespace EvlaVioEasyConfig
                         }
                         catch 
                         {
-                            device.dispose();
+                            if (device != null)
+                                device.dispose();
                             device = null;
                             GC.Collect();
                             DesableAllDeviceFunction();
@@ -395,10 +401,11 @@ namespace EvlaVioEasyConfig
         {
             Graphics gp = e.Graphics;
             Pen pen = new Pen(Color.FromArgb(27, 130, 197));
-            gp.DrawLine(pen, 0, 5, 0, e.ClipRectangle.Height - 2);
-            gp.DrawLine(pen, 0, 5, e.ClipRectangle.Width - 2, 5);
-            gp.DrawLine(pen, e.ClipRectangle.Width - 2, 5, e.ClipRectangle.Width - 2, e.ClipRectangle.Height - 2);
-            gp.DrawLine(pen, e.ClipRectangle.Width - 2, e.ClipRectangle.Height - 2, 0, e.ClipRectangle.Height - 2);
+            gp.DrawLine(pen, 0, 5, 0, panelInfo.Height - 2);
+            gp.DrawLine(pen, 0, 5, panelInfo.Width - 2, 5);
+            gp.DrawLine(pen, panelInfo.Width - 2, 5, panelInfo.Width - 2, panelInfo.Height - 2);
+            gp.DrawLine(pen, panelInfo.Width - 2, panelInfo.Height - 2, 0, panelInfo.Height - 2);
+            pen.Dispose();
         }
 
         private void btn_Paint(object sender, PaintEventArgs e)
@@ -798,15 +805,15 @@ namespace EvlaVioEasyConfig
                 device.Scanner.ReadTimeout = val;
                 if (device.Scanner.ReadTimeout != val)
                 {
-                    setTimeout2D.Text = "3000";
+                    setTimeout2D.Value = 3000;
                     device.Scanner.ReadTimeout = 3000;
-                    MessageBox.Show("ReadTimeout time value: " + Convert.ToUInt32(setTimeout2D.Text) + " not valide", "ReadTimeout value erro");
+                    MessageBox.Show("ReadTimeout time value: " + val + " not valide", "ReadTimeout value erro");
                 }
             }
             catch
             {
                 MessageBox.Show(setTimeout2D.Text + " is not valide value ReadTimeout\n");
-                setTimeout2D.Text = "3000";
+                setTimeout2D.Value = 3000;
                 device.Scanner.ReadTimeout = 3000;
             }
         }
@@ -969,11 +976,14 @@ namespace EvlaVioEasyConfig
             {
                 if (device != null)
                 {
-                    device.ReaderIHM.SaveFactorySetting();
+                    if (device.ReaderIHM.SaveFactorySetting() != ErrorCode.NOERROR)
+                        MessageBox.Show("The setting is not saved.");
                 }
             }
-            catch (Exception )
-            { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("The setting is not saved.\n" + ex.Message);
+            }
         }
 
         private void btnRestore_Click(object sender, EventArgs e)
@@ -982,7 +992,11 @@ namespace EvlaVioEasyConfig
             {
                 if (device != null)
                 {
-                    device.ReaderIHM.LoadFactorySetting();
+                    if (device.ReaderIHM.LoadFactorySetting() != ErrorCode.NOERROR)
+                    {
+                        MessageBox.Show("The Factory setting is not load.");
+                        return;
+                    }
                     txtName.Text = device.Name;
                     txtPn.Text = device.PN;
                     txtSn.Text = device.SN;
@@ -993,8 +1007,10 @@ namespace EvlaVioEasyConfig
 
                 }
             }
-            catch (Exception )
-            { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("The Factory setting is not load.\n" + ex.Message);
+            }
         }
 
         public int getFirmwareNumber()

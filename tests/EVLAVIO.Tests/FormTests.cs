@@ -1,8 +1,11 @@
+using EvlaVioEasyConfig;
 using MelvariaAPI;
 using Microsoft.Win32;
 using System;
 using System.IO;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Button = System.Windows.Forms.Button;
 using Xunit;
@@ -31,6 +34,15 @@ namespace EVLAVIO.Tests
                 Assert.Equal("Configuration EVLAVIO", ui.Do(() => ui.Control<Label>("Title").Text));
                 Assert.Equal("Sauvegarder les paramètres", ui.Do(() => ui.Control<Button>("btnSave").Text));
                 Assert.Equal("Lecture unique", ui.Do(() => ui.Control<ComboBox>("selModeRFID").Text));
+
+                // repeint en partie (une fenêtre passée dessus) : le cadre du panneau reste à son bord
+                Panel info = ui.Control<Panel>("panelInfo");
+                using (Bitmap bitmap = new Bitmap(info.Width, info.Height))
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    ui.Do(() => typeof(Form1).GetMethod("panelInfo_Paint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ui.Form, new object[] { info, new PaintEventArgs(graphics, new Rectangle(0, 0, 40, 40)) }));
+                    Assert.Equal(Color.FromArgb(27, 130, 197).ToArgb(), bitmap.GetPixel(info.Width - 2, info.Height / 2).ToArgb());
+                }
             }
         }
 
@@ -169,6 +181,16 @@ namespace EVLAVIO.Tests
                 Assert.Equal(3000, ui.Device.Scanner.ReadTimeout);
                 Assert.Equal("3000", ui.Do(() => timeout.Text));
                 Assert.Contains(ui.Messages, m => m.EndsWith(" is not valide value ReadTimeout\n"));
+                // tapé puis validé comme au clavier : le champ montre la valeur du lecteur, pas celle refusée
+                ui.Do(() =>
+                {
+                    timeout.Text = "200";
+                    typeof(UpDownBase).GetProperty("UserEdit", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(timeout, true);
+                    typeof(NumericUpDown).GetMethod("ValidateEditText", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timeout, null);
+                });
+                Assert.Equal(3000m, ui.Do(() => timeout.Value));
+                Assert.Equal("3000", ui.Do(() => timeout.Text));
+                Assert.Contains("200 is not valide value ReadTimeout\n", ui.Messages);
             }
             using (FormRunner ui = new FormRunner()) // sans lecteur : rien à envoyer, pas d'erreur
             {
@@ -231,6 +253,14 @@ namespace EVLAVIO.Tests
                 Assert.Contains("The Factory setting is load.", ui.Messages);
                 Assert.Equal("", ui.Do(() => ui.Control<TextBox>("txtPre2D").Text));
                 Assert.Equal("", ui.Device.ReaderIHM.KeyboardEmulatorPrefix2D);
+
+                // le lecteur ne répond plus : l'échec est dit
+                reader.Freeze(true);
+                ui.Click(ui.Control<Button>("btnSave"));
+                ui.Click(ui.Control<Button>("btnRestore"));
+                reader.Freeze(false);
+                Assert.Contains("The setting is not saved.\nTime Out on SaveFactorySetting", ui.Messages);
+                Assert.Contains("The Factory setting is not load.\nTime Out on LoadFactorySetting", ui.Messages);
             }
         }
 

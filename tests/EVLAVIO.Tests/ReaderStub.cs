@@ -33,6 +33,12 @@ namespace EVLAVIO.Tests
             process.StandardInput.Flush();
         }
 
+        // le lecteur ne répond plus, sans être débranché, puis reprend
+        public void Freeze(bool frozen)
+        {
+            Process.Start("kill", (frozen ? "-STOP " : "-CONT ") + process.Id).WaitForExit();
+        }
+
         // débranche le lecteur : fin de l'entrée standard
         public void Dispose()
         {

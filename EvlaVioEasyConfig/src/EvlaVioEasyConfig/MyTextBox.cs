@@ -13,9 +13,8 @@ namespace EvlaVioKeyboardSettings {
         protected override void OnPaint(PaintEventArgs e) {
             base.OnPaint(e);
 
-            int variance = borderSize * 2;
             ControlPaint.DrawBorder(e.Graphics,
-                new Rectangle(0, 0, this.Width + variance, this.Height + variance),
+                new Rectangle(0, 0, this.Width, this.Height),
                 borderColor, borderSize, ButtonBorderStyle.Solid,
                 borderColor, borderSize, ButtonBorderStyle.Solid,
                 borderColor, borderSize, ButtonBorderStyle.Solid,
