@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace EVLAVIO.Tests
 {
@@ -33,10 +34,12 @@ namespace EVLAVIO.Tests
             process.StandardInput.Flush();
         }
 
-        // le lecteur ne répond plus, sans être débranché, puis reprend
+        [DllImport("libc")] static extern int kill(int pid, int sig);
+
+        // le lecteur ne répond plus (SIGSTOP), sans être débranché, puis reprend (SIGCONT)
         public void Freeze(bool frozen)
         {
-            Process.Start("kill", (frozen ? "-STOP " : "-CONT ") + process.Id).WaitForExit();
+            kill(process.Id, frozen ? 19 : 18);
         }
 
         // débranche le lecteur : fin de l'entrée standard
