@@ -19,7 +19,6 @@ namespace JalteVik
         }
 
         private LastSyncReponse lastSyncReponse;
-        private bool currentlyWaitingAnswer;
         private readonly object sendLock = new object();
         private USBListenner usbListenner;
 
@@ -230,8 +229,6 @@ namespace JalteVik
         {
             lock (sendLock)
             {
-                currentlyWaitingAnswer = true;
-
                 SendSynchronousCommand(CommandFram);
 
                 DateTime start = DateTime.Now;
@@ -242,11 +239,9 @@ namespace JalteVik
                     if (lastSyncReponse.isValid)
                     {
                         ResponseFrame = lastSyncReponse.repFrame;
-                        currentlyWaitingAnswer = false;
                         return true;
                     }
                 }
-                currentlyWaitingAnswer = false;
                 return false;
             }
         }
